@@ -1,0 +1,12 @@
+using UnityEngine;
+using UnityEngine.UI;
+
+/// <summary>
+/// Holds no logic.
+/// </summary>
+public class LevelNavigationArea : MonoBehaviour {
+
+
+
+
+}

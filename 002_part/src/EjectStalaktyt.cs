@@ -1,0 +1,10 @@
+using UnityEngine;
+
+public class EjectStalaktyt : MonoBehaviour
+{
+    public void Eject()
+    {
+        // Needs an Animator on this object.
+        gameObject.GetComponent<Animator>().SetTrigger("Start");
+    }
+}
