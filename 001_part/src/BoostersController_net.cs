@@ -159,7 +159,7 @@ public class BoostersController_net : MonoBehaviour {
 	}
 
 	void UseThrowMatch () {
-		player.CallCmdThrow ();
+		player.CmdThrow ();
 	}
 
 	public void AddPower () {

@@ -128,7 +128,7 @@ public class InputHandler: MonoBehaviour {
 	/// submits the selected item and Action2 goes back.
 	/// </summary>
 	void MenuSetup(){
-		if(GuiNavigationManager.Instance && GuiNavigationManager.Instance.navigationType == GuiNavigationManager.NavigationType.keyboard){
+		if(GuiNavigationManager.Instance && GuiNavigationManager.Instance.navigationType == GuiNavigationManager.NavigationType.mouse){
 		
 
 			if (pad.DPadUp.WasPressed || pad.DPadDown.WasPressed || pad.DPadLeft.WasPressed || pad.DPadRight.WasPressed ) {

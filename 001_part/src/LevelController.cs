@@ -109,6 +109,12 @@ public class LevelController : MonoBehaviour {
 		ScreenSinglePlayer();
 	}
 
+	// The difficulty panel's buttons: easy true for the easy button, false for the harder one.
+	public void ChooseDifficulty(bool _easy){
+		easy = _easy;
+		StartCoroutine(PlayLevel());
+	}
+
 	public void LevelsInteractable(bool interactable){
 		levelsInteractable = interactable;
 	}

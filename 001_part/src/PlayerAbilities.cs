@@ -407,7 +407,7 @@ public class PlayerAbilities : MonoBehaviour
 
             // A grounded bump on a moving body, caught by the bottom ray only, gets the same small
             // hop as a low ledge.
-            if (hitBottom && hitBottom.rigidbody && !hitTop && !hitTop && grounded)
+            if (hitBottom && hitBottom.rigidbody && !hitTop && !hitMiddle && grounded)
             {
                 anim.SetBool("running", true);
                 anim.SetBool("climbing", false);

@@ -154,6 +154,8 @@ public class PlayerAbilities_net : NetworkBehaviour {
 
         emotionSounds = GameObject.FindGameObjectWithTag("PlayerSkin").GetComponent<PlayerSkinSounds>();
         enemy = GameObject.FindGameObjectWithTag("Enemy");
+        scoreCollector = GameObject.FindGameObjectWithTag("ScoreCollector").GetComponent<ScoreCollector_net>();
+        boostersControllerScript = GameObject.Find("BoosterController").GetComponent<BoostersController>();
 
         CameraFollow_net.Instance.transform.position = transform.position;
 

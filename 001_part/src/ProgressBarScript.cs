@@ -60,8 +60,8 @@ public class ProgressBarScript : MonoBehaviour
 
         progressBarLength = progressBar.rectTransform.sizeDelta.x;
 
-        // Checkpoint markers show only on Easy outside the tutorial; otherwise they are hidden.
-        if(GameControler.Instance.difficulty == DifficultyLevel.Easy && !GameControler.Instance.tutorial)
+        // Checkpoint markers show only on hard, the difficulty with checkpoints, outside the tutorial; otherwise they are hidden.
+        if(GameControler.Instance.difficulty == GameControler.Difficulty.hard && !GameControler.Instance.tutorial)
         {
             SetCheckpointsOnBar();
         }

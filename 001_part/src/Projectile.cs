@@ -70,7 +70,7 @@ public class Projectile : MonoBehaviour
             // Any non-Player target is assumed to carry FakePlayerAbilities.
             if (player.CompareTag("Player"))
             {
-                PlayerAbilities.Instance.Hurt();
+                PlayerAbilities.Instance.StartCoroutine("Hurt");
             } else
             {
                 player.gameObject.GetComponent<FakePlayerAbilities>().ProjectileHit();

@@ -27,7 +27,7 @@ public class ScoreCollector: MonoBehaviour {
 
 		if (Saver.Instance) {
 			
-			lifes = Saver.Instance.lifes;
+			lifes = Saver.Instance.maxLifes;
 		}
 	}
 

@@ -319,7 +319,7 @@ public class WinController : MonoBehaviour {
             goldBeanIndicator_2.anchoredPosition.y);
         goldBeanIndicator_3.anchoredPosition = new Vector2(
             greenBeansToGet3GoldBeans * progressBarLength,
-            goldBeanIndicator_2.anchoredPosition.y);
+            goldBeanIndicator_3.anchoredPosition.y);
         progressBar.fillAmount = 0;
     }
 

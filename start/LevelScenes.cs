@@ -1,0 +1,172 @@
+using System;
+using System.Linq;
+using UnityEngine;
+using UnityEngine.Events;
+using UnityEngine.EventSystems;
+using UnityEngine.UI;
+
+public static partial class Scenes
+{
+    const int GroundLayer = 8;
+
+    /// <summary>Level "1": a flat run. Beans and matches lie before x 13 (passed during the 1.5 s intro), checkpoints stand at
+    /// x 25/40/55 and the finish at 70 (tall triggers, since a jump rises for good without gravity); the runner does 12 units/s.</summary>
+    public static void Level1() { Level(); }
+
+    /// <summary>The tutorial: level "1"'s objects plus TutController, its hint screens (_jump …) and zones jump, doubleJump, bonus.</summary>
+    public static void Tutorial()
+    {
+        Level();
+        var tut = Obj("TutController", null, typeof(TutController)).GetComponent<TutController>();
+        tut.pauseGameScript = GameObject.Find("TimeControl").GetComponent<PauseGame>();
+        tut.points = GameObject.Find("Canvas/Points");
+        tut.stunningFart = GameObject.Find("Canvas/Indicators/StunningFart");
+        tut.matches = GameObject.Find("Canvas/Indicators/Matches");
+        tut.lifes = GameObject.Find("Canvas/Indicators/Lifes");
+        tut.progressBar = GameObject.Find("Canvas/ProgressBar");
+        tut.bonusPanel = GameObject.Find("Canvas/BonusPanel");
+        var s = new[] { "jump", "doubleJump", "climb", "fartDash", "stopEnemy", "fartJump", "matches", "bonus" }.Select(n =>
+        {
+            Path("Canvas/Screens/_" + n + "/Key/Text", typeof(Text));
+            Path("Canvas/Screens/_" + n + "/PadKey", typeof(Image));
+            var screen = Path("Canvas/Screens/_" + n, typeof(ShowKeyOnTutorialScreen));
+            screen.SetActive(false);
+            return screen;
+        }).ToArray();
+        (tut.screenJump, tut.screenDoubleJump, tut.screenClimb, tut.screenfartDash) = (s[0], s[1], s[2], s[3]);
+        (tut.screenStopEnemy, tut.screenfartJump, tut.screenMatches, tut.screenBonus) = (s[4], s[5], s[6], s[7]);
+        foreach (var (n, x) in new[] { ("jump", 22f), ("doubleJump", 32f), ("bonus", 47f) })
+            Box(n, null, x, 0f, 1f, 200f, "Untagged", true, typeof(TutorialScreenStop));
+    }
+
+    static void Level()
+    {
+        var clip = new[] { new AudioClip() };
+        var fx = Engine.Prefab(Obj("Fx"));
+        var heart = Engine.Prefab(Obj("Heart", null, typeof(SpriteRenderer)));
+        Obj("Opening", heart);
+        Engine.RegisterResource("Heart", heart);
+
+        Box("Ground", null, 150f, -1f, 400f, 2f, "Ground", false).layer = GroundLayer;
+        var start = Obj("Start");
+        start.tag = "Start";
+
+        var player = Box("Player", null, 0f, 0.5f, 1f, 1f, "Player", false, typeof(Rigidbody2D), typeof(AudioSource),
+            typeof(PlayerSounds), typeof(PlayerAbilities), typeof(NewController), typeof(ScoreCollector));
+        player.GetComponent<Rigidbody2D>().constraints = RigidbodyConstraints2D.FreezeRotation;
+        var pa = player.GetComponent<PlayerAbilities>();
+        pa.groundLayer = 1 << GroundLayer;
+        pa.fartJumpParticle = pa.upgradedFartJumpParticle = pa.fartDashParticle = pa.upgradedFartDashParticle = fx;
+        pa.fartStopParticle = pa.upgradedFartStopParticle = pa.fartNoFartsParticle = fx;
+        var sounds = player.GetComponent<PlayerSounds>();
+        sounds.jumpClips = sounds.hitClips = sounds.deathClips = clip;
+        Obj("Skin", player, typeof(Animator), typeof(AudioSource), typeof(PlayerSkinSounds));
+        Path("Player/Skin/Body/Farts/FartStop", typeof(ParticleSystem));
+        Obj("Ghost", Obj("Ghost", player), typeof(Animator)).transform.parent.gameObject.SetActive(false);
+        Obj("RoughCollider", player);
+        Obj("BubblesParticleSystem", player, typeof(ParticleSystem));
+        Box("WallCheck", player, 0.8f, 0.3f, 0.4f, 0.6f, "Untagged", true, typeof(WallCheckTrigger));
+        Obj("BoosterController", null, typeof(BoostersController));
+
+        var enemy = Obj("Enemy", null, typeof(Animator), typeof(AudioSource), typeof(AudioSource), typeof(Enemy), typeof(EnemyAnimationIntro));
+        enemy.tag = "Enemy";
+        enemy.transform.position = new Vector3(-12f, 1.5f, 0f);
+        Obj("EnemyGrowlSound", enemy, typeof(AudioSource), typeof(AudioSource), typeof(AudioSource), typeof(EnemyGrowlSounds));
+        Box("Mouth", enemy, 1f, 0f, 2f, 3f, "Untagged", true, typeof(Death));
+
+        var cam = Obj("Main Camera", null, typeof(Camera), typeof(CameraFollow));
+        cam.tag = "MainCamera";
+        var follow = cam.GetComponent<CameraFollow>();
+        (follow.startPosition, follow.focusAreaSize, follow.lookAheadDstX) = (start.transform, new Vector2(3f, 5f), 5f);
+        var collect = Obj("CollectPoints", cam);
+        foreach (var n in new[] { "Coin", "Match", "Star" }) Obj(n, collect);
+
+        var tags = new[] { "Checkpoint", "Checkpoint 2", "Checkpoint 3" };
+        for (int i = 0; i < 3; i++)
+        {
+            var cp = Box(tags[i], null, 25f + 15f * i, 0f, 1f, 200f, tags[i], true, typeof(AudioSource), typeof(SpriteRenderer), typeof(Checkpoint));
+            var c = cp.GetComponent<Checkpoint>();
+            (c.checkpointNumber, c.cpClip, c.checkpointActive, c.checkpointNotActive) = (i + 1, clip, Obj("Active", cp), Obj("NotActive", cp));
+            Obj("SpawnPoint", cp).transform.localPosition = new Vector3(0f, 0.5f, 0f);
+        }
+        foreach (var (x, tag, what) in new[] { (4f, "BoxBonus", "Coin"), (6f, "Match", "Match"), (8f, "BoxBonus", "Coin"),
+                                               (10f, "Match", "Match"), (12f, "BoxBonus", "Coin") })
+        {
+            var b = Box(what == "Coin" ? "GreenBean" : "Match", null, x, 0.5f, 1f, 1f, tag, true, typeof(Animator), typeof(BonusScript));
+            b.GetComponent<BonusScript>().whatIsIt = what;
+            if (tag == "Match") b.AddComponent<ReplaceMatch>();
+        }
+        Box("Finish", null, 70f, 0f, 1f, 200f, "Win", true, typeof(Win));
+
+        var canvas = Obj("Canvas", null, typeof(Canvas));
+        Path("Canvas/Indicators", typeof(Animator));
+        Path("Canvas/Indicators/GreenBeans/Text", typeof(Text));
+        Path("Canvas/Indicators/Lifes/Text", typeof(Text));
+        Path("Canvas/Indicators/StunningFart/StunningFartImage/Counter", typeof(Image));
+        Path("Canvas/Indicators/StunningFart/StunningFartImage", typeof(Image));
+        Path("Canvas/Indicators/Matches/MatchesImage/MatchesCounter", typeof(Image));
+        Path("Canvas/Indicators/Matches/MatchesImage", typeof(Animation));
+        Path("Canvas/Indicators/Matches/Text", typeof(Text));
+        foreach (var p in new[] { "Canvas/Points", "Canvas/BonusPanel", "Canvas/Counters/CheckpointCounter", "Canvas/Counters/StartRun" }) Path(p);
+        Path("Canvas/LooseScreenSpawnPoint").tag = "LooseScreenSpawnPoint";
+        Path("Canvas/StunningFartsWarning", typeof(Animator), typeof(AudioSource), typeof(StunningFartsWarning));
+        Path("Canvas/FadeScreen", typeof(Animator), typeof(FadeScreen));
+        Path("Canvas/InputNotification", typeof(Animator), typeof(InputNotification));
+        var bar = Obj("ProgressBar", canvas, typeof(ProgressBarScript)).GetComponent<ProgressBarScript>();
+        Func<string, Type, Component> ui = (n, t) => UI(n, bar.gameObject, t).GetComponent(t);
+        (bar.progressBar, bar.percentageImage, bar.percentageText) = ((Image)ui("Bar", typeof(Image)), (Image)ui("Percentage", typeof(Image)), (Text)ui("Text", typeof(Text)));
+        (bar.checkpoint1GUI, bar.checkpoint2GUI, bar.checkpoint3GUI) = ((Image)ui("CP1", typeof(Image)), (Image)ui("CP2", typeof(Image)), (Image)ui("CP3", typeof(Image)));
+        bar.progressBar.rectTransform.sizeDelta = new Vector2(400f, 20f);
+
+        Obj("EventSystem", null, typeof(EventSystem), typeof(StandaloneInputModule));
+        Obj("InputHandler", null, typeof(InputHandler));
+        Obj("TimeControl", null, typeof(Animator), typeof(PauseGame));
+        Obj("InGameGUI", null, typeof(InGameGUI)).GetComponent<InGameGUI>().looseScreenPrefab = LooseScreen();
+    }
+
+    /// <summary>The lose screen that InGameGUI instantiates: LooseMonsters with hearts, the bean sign and its three buttons.</summary>
+    static GameObject LooseScreen()
+    {
+        var root = Engine.Prefab(UI("LooseScreen", null, typeof(Animator), typeof(LooseMonsters)));
+        var lm = root.GetComponent<LooseMonsters>();
+        lm.heartSign = Obj("HeartSign", root);
+        (lm.heart1, lm.heart2, lm.heart3) = (Obj("Heart1", lm.heartSign), Obj("Heart2", lm.heartSign), Obj("Heart3", lm.heartSign));
+        lm.greenBeanSign = Obj("GreenBeanSign", root, typeof(Animation));
+        lm.greenBeanOnSign = lm.greenBeanSign.GetComponent<Animation>();
+        lm.greenBeanText = Obj("Text", lm.greenBeanSign, typeof(Text)).GetComponent<Text>();
+        foreach (var hand in new[] { "middleLeftHand", "middleRightHand" })
+            typeof(LooseMonsters).GetField(hand, System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance).SetValue(lm, Obj(hand, root));
+        lm.buttons = new (string, Type, UnityAction)[] {
+            ("PlayLevelAgain", typeof(Button), () => GameControler.Instance.PlayLevelAgain()),
+            ("StartFromBeggining", typeof(StartFromBeggining), () => UnityEngine.Object.FindObjectOfType<StartFromBeggining>().StartFromBeg()),
+            ("BackToMenuButton", typeof(BackToMenuButton), () => UnityEngine.Object.FindObjectOfType<BackToMenuButton>().BackToMenu()) }
+            .Select(b =>
+            {
+                var button = Obj(b.Item1, root, typeof(Button), b.Item2).GetComponent<Button>();
+                button.onClick.AddListener(b.Item3);
+                return button;
+            }).ToArray();
+        lm.firstSelectedButton = lm.buttons[0].gameObject;
+        return root;
+    }
+
+    /// <summary>An object at local (x, y) with a box collider of w × h.</summary>
+    static GameObject Box(string name, GameObject parent, float x, float y, float w, float h, string tag, bool trigger, params Type[] types)
+    {
+        var g = Obj(name, parent, types);
+        g.tag = tag;
+        g.transform.localPosition = new Vector3(x, y, 0f);
+        var box = g.AddComponent<BoxCollider2D>();
+        (box.size, box.isTrigger) = (new Vector2(w, h), trigger);
+        return g;
+    }
+
+    /// <summary>A UI object (with a RectTransform) under <paramref name="parent"/>.</summary>
+    static GameObject UI(string name, GameObject parent, params Type[] types)
+    {
+        var g = new GameObject(name, typeof(RectTransform));
+        if (parent != null) g.transform.SetParent(parent.transform, false);
+        foreach (var t in types) g.AddComponent(t);
+        return g;
+    }
+}
