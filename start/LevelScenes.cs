@@ -2,15 +2,16 @@ using System;
 using System.Linq;
 using UnityEngine;
 using UnityEngine.Events;
-using UnityEngine.EventSystems;
 using UnityEngine.UI;
+using Object = UnityEngine.Object;
 
 public static partial class Scenes
 {
     const int GroundLayer = 8;
+    const float Tall = 10000f;    // without gravity a jump rises for good: checkpoints, finish and hint zones span the height
 
     /// <summary>Level "1": a flat run. Beans and matches lie before x 13 (passed during the 1.5 s intro), checkpoints stand at
-    /// x 25/40/55 and the finish at 70 (tall triggers, since a jump rises for good without gravity); the runner does 12 units/s.</summary>
+    /// x 25/40/55 and the finish at 70; the runner does 12 units/s.</summary>
     public static void Level1() { Level(); }
 
     /// <summary>The tutorial: level "1"'s objects plus TutController, its hint screens (_jump …) and zones jump, doubleJump, bonus.</summary>
@@ -36,13 +37,12 @@ public static partial class Scenes
         (tut.screenJump, tut.screenDoubleJump, tut.screenClimb, tut.screenfartDash) = (s[0], s[1], s[2], s[3]);
         (tut.screenStopEnemy, tut.screenfartJump, tut.screenMatches, tut.screenBonus) = (s[4], s[5], s[6], s[7]);
         foreach (var (n, x) in new[] { ("jump", 22f), ("doubleJump", 32f), ("bonus", 47f) })
-            Box(n, null, x, 0f, 1f, 200f, "Untagged", true, typeof(TutorialScreenStop));
+            Box(n, null, x, 0f, 1f, Tall, "Untagged", true, typeof(TutorialScreenStop));
     }
 
     static void Level()
     {
         var clip = new[] { new AudioClip() };
-        var fx = Engine.Prefab(Obj("Fx"));
         var heart = Engine.Prefab(Obj("Heart", null, typeof(SpriteRenderer)));
         Obj("Opening", heart);
         Engine.RegisterResource("Heart", heart);
@@ -56,8 +56,6 @@ public static partial class Scenes
         player.GetComponent<Rigidbody2D>().constraints = RigidbodyConstraints2D.FreezeRotation;
         var pa = player.GetComponent<PlayerAbilities>();
         pa.groundLayer = 1 << GroundLayer;
-        pa.fartJumpParticle = pa.upgradedFartJumpParticle = pa.fartDashParticle = pa.upgradedFartDashParticle = fx;
-        pa.fartStopParticle = pa.upgradedFartStopParticle = pa.fartNoFartsParticle = fx;
         var sounds = player.GetComponent<PlayerSounds>();
         sounds.jumpClips = sounds.hitClips = sounds.deathClips = clip;
         Obj("Skin", player, typeof(Animator), typeof(AudioSource), typeof(PlayerSkinSounds));
@@ -84,7 +82,7 @@ public static partial class Scenes
         var tags = new[] { "Checkpoint", "Checkpoint 2", "Checkpoint 3" };
         for (int i = 0; i < 3; i++)
         {
-            var cp = Box(tags[i], null, 25f + 15f * i, 0f, 1f, 200f, tags[i], true, typeof(AudioSource), typeof(SpriteRenderer), typeof(Checkpoint));
+            var cp = Box(tags[i], null, 25f + 15f * i, 0f, 1f, Tall, tags[i], true, typeof(AudioSource), typeof(SpriteRenderer), typeof(Checkpoint));
             var c = cp.GetComponent<Checkpoint>();
             (c.checkpointNumber, c.cpClip, c.checkpointActive, c.checkpointNotActive) = (i + 1, clip, Obj("Active", cp), Obj("NotActive", cp));
             Obj("SpawnPoint", cp).transform.localPosition = new Vector3(0f, 0.5f, 0f);
@@ -96,7 +94,7 @@ public static partial class Scenes
             b.GetComponent<BonusScript>().whatIsIt = what;
             if (tag == "Match") b.AddComponent<ReplaceMatch>();
         }
-        Box("Finish", null, 70f, 0f, 1f, 200f, "Win", true, typeof(Win));
+        Box("Finish", null, 70f, 0f, 1f, Tall, "Win", true, typeof(Win));
 
         var canvas = Obj("Canvas", null, typeof(Canvas));
         Path("Canvas/Indicators", typeof(Animator));
@@ -111,41 +109,26 @@ public static partial class Scenes
         Path("Canvas/LooseScreenSpawnPoint").tag = "LooseScreenSpawnPoint";
         Path("Canvas/StunningFartsWarning", typeof(Animator), typeof(AudioSource), typeof(StunningFartsWarning));
         Path("Canvas/FadeScreen", typeof(Animator), typeof(FadeScreen));
-        Path("Canvas/InputNotification", typeof(Animator), typeof(InputNotification));
-        var bar = Obj("ProgressBar", canvas, typeof(ProgressBarScript)).GetComponent<ProgressBarScript>();
-        Func<string, Type, Component> ui = (n, t) => UI(n, bar.gameObject, t).GetComponent(t);
-        (bar.progressBar, bar.percentageImage, bar.percentageText) = ((Image)ui("Bar", typeof(Image)), (Image)ui("Percentage", typeof(Image)), (Text)ui("Text", typeof(Text)));
-        (bar.checkpoint1GUI, bar.checkpoint2GUI, bar.checkpoint3GUI) = ((Image)ui("CP1", typeof(Image)), (Image)ui("CP2", typeof(Image)), (Image)ui("CP3", typeof(Image)));
-        bar.progressBar.rectTransform.sizeDelta = new Vector2(400f, 20f);
+        Obj("ProgressBar", canvas, typeof(ProgressBarScript));
 
-        Obj("EventSystem", null, typeof(EventSystem), typeof(StandaloneInputModule));
-        Obj("InputHandler", null, typeof(InputHandler));
-        Obj("TimeControl", null, typeof(Animator), typeof(PauseGame));
-        Obj("InGameGUI", null, typeof(InGameGUI)).GetComponent<InGameGUI>().looseScreenPrefab = LooseScreen();
+        SceneBasics();
+        GameObject.Find("InGameGUI").GetComponent<InGameGUI>().looseScreenPrefab = LooseScreen();
+        FillInspector();
     }
 
     /// <summary>The lose screen that InGameGUI instantiates: LooseMonsters with hearts, the bean sign and its three buttons.</summary>
     static GameObject LooseScreen()
     {
-        var root = Engine.Prefab(UI("LooseScreen", null, typeof(Animator), typeof(LooseMonsters)));
+        var root = Engine.Prefab(Ui("LooseScreen", null, typeof(Animator), typeof(LooseMonsters)));
         var lm = root.GetComponent<LooseMonsters>();
-        lm.heartSign = Obj("HeartSign", root);
-        (lm.heart1, lm.heart2, lm.heart3) = (Obj("Heart1", lm.heartSign), Obj("Heart2", lm.heartSign), Obj("Heart3", lm.heartSign));
-        lm.greenBeanSign = Obj("GreenBeanSign", root, typeof(Animation));
-        lm.greenBeanOnSign = lm.greenBeanSign.GetComponent<Animation>();
-        lm.greenBeanText = Obj("Text", lm.greenBeanSign, typeof(Text)).GetComponent<Text>();
-        foreach (var hand in new[] { "middleLeftHand", "middleRightHand" })
-            typeof(LooseMonsters).GetField(hand, System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance).SetValue(lm, Obj(hand, root));
-        lm.buttons = new (string, Type, UnityAction)[] {
-            ("PlayLevelAgain", typeof(Button), () => GameControler.Instance.PlayLevelAgain()),
-            ("StartFromBeggining", typeof(StartFromBeggining), () => UnityEngine.Object.FindObjectOfType<StartFromBeggining>().StartFromBeg()),
-            ("BackToMenuButton", typeof(BackToMenuButton), () => UnityEngine.Object.FindObjectOfType<BackToMenuButton>().BackToMenu()) }
-            .Select(b =>
-            {
-                var button = Obj(b.Item1, root, typeof(Button), b.Item2).GetComponent<Button>();
-                button.onClick.AddListener(b.Item3);
-                return button;
-            }).ToArray();
+        foreach (var f in "heartSign heart1 heart2 heart3 greenBeanSign greenBeanText greenBeanOnSign middleLeftHand middleRightHand".Split(' '))
+            Field(lm, f);
+        // The prefab's buttons reach the clone's handlers (a listener on the prefab would call the prefab's script).
+        lm.buttons = new (string, UnityAction, Type[])[] {
+            ("PlayLevelAgain", () => GameControler.Instance.PlayLevelAgain(), Type.EmptyTypes),
+            ("StartFromBeggining", () => Object.FindObjectOfType<StartFromBeggining>().StartFromBeg(), new[] { typeof(StartFromBeggining) }),
+            ("BackToMenuButton", () => Object.FindObjectOfType<BackToMenuButton>().BackToMenu(), new[] { typeof(BackToMenuButton) }) }
+            .Select(b => Btn(b.Item1, root, b.Item2, b.Item3)).ToArray();
         lm.firstSelectedButton = lm.buttons[0].gameObject;
         return root;
     }
@@ -158,15 +141,6 @@ public static partial class Scenes
         g.transform.localPosition = new Vector3(x, y, 0f);
         var box = g.AddComponent<BoxCollider2D>();
         (box.size, box.isTrigger) = (new Vector2(w, h), trigger);
-        return g;
-    }
-
-    /// <summary>A UI object (with a RectTransform) under <paramref name="parent"/>.</summary>
-    static GameObject UI(string name, GameObject parent, params Type[] types)
-    {
-        var g = new GameObject(name, typeof(RectTransform));
-        if (parent != null) g.transform.SetParent(parent.transform, false);
-        foreach (var t in types) g.AddComponent(t);
         return g;
     }
 }

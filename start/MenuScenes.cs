@@ -149,6 +149,7 @@ public static partial class Scenes
             }).ToArray();
         var uc = upgrades.AddComponent<UpgradesController>();    // after the perks, whose Awake it needs
         (uc.perks, uc.additionalSlot) = (perks, extra);
+        foreach (var perk in perks) perk.upgradesController = uc;
         (un.perksButtons, un.guiManager) = (perks.Select(p => p.GetComponent<Button>()).ToArray(), gnm);
         gnm.perksButton = Btn("PerksButton", shopRoom, uc.ShowUpradePanel);
 
@@ -179,6 +180,8 @@ public static partial class Scenes
         sc.cam = mmcc;
         foreach (var n in new[] { "Controls", "Audio", "Video", "Languages", "Credits" })
             Obj(n + "Panel", settings, typeof(Animator), typeof(AudioSource), typeof(PanelAnimationController)).GetComponent<PanelAnimationController>().settingsController = sc;
+        // Its OnEnable sets the tabs when the controls panel opens: inactive until then (the host activates it).
+        var controlsPage = Obj("ControlsPage", GameObject.Find("Settings/ControlsPanel"), typeof(ControlPanelKeySetup));
         var slider = Ui("MusicSlider", settings, typeof(Slider), typeof(SoundSliderController)).GetComponent<Slider>();
         slider.onValueChanged.AddListener(slider.GetComponent<SoundSliderController>().ChangeVolume);
         var fullScreen = Ui("FullScreenToggle", settings, typeof(Toggle)).GetComponent<Toggle>();
@@ -217,6 +220,7 @@ public static partial class Scenes
         Obj("MenuMultiplayer", null, typeof(MenuMultiplayerController));
         Obj("TV", null, typeof(TVMultiplayer)).GetComponent<TVMultiplayer>().levelSprites = new Sprite[11];
         FillInspector();
+        controlsPage.SetActive(false);
     }
 
     /// <summary>
@@ -243,7 +247,7 @@ public static partial class Scenes
         replay.onClick.AddListener(replay.GetComponent<StartFromBeggining>().StartFromBeg);
         (wc.buttonsUI, wc.menuButton) = (new[] { menu, replay }, menu.gameObject);
 
-        var gc = Obj("StarsSummary", null, typeof(GUIController)).GetComponent<GUIController>();
+        var gc = Obj("StarsSummary", Path("Canvas"), typeof(GUIController)).GetComponent<GUIController>();
         gc.pointsAndStarsCotroller = GameObject.Find("PointsAndStarsController");
         Type A = typeof(Animation), S = typeof(AudioSource);
         foreach (var star in new[] { "star1", "star2", "star3" }) Field(gc, star, A, S, S);
@@ -315,9 +319,9 @@ public static partial class Scenes
                         continue;
                     if (ft == typeof(string)) f.SetValue(mb, "");
                     else if (ft.IsArray) f.SetValue(mb, Array.CreateInstance(ft.GetElementType(), 0));
-                    else if (ft == typeof(GameObject) || typeof(Component).IsAssignableFrom(ft) && ft.Assembly == typeof(Component).Assembly
-                        && !ft.IsAbstract && !typeof(UIBehaviour).IsAssignableFrom(ft) || typeof(Selectable).IsAssignableFrom(ft) || typeof(Graphic).IsAssignableFrom(ft))
-                        Field(mb, f.Name);
+                    else if (ft == typeof(GameObject) || ft.Assembly == typeof(Component).Assembly && typeof(Component).IsAssignableFrom(ft) && !ft.IsAbstract
+                        && (!typeof(UIBehaviour).IsAssignableFrom(ft) || typeof(Selectable).IsAssignableFrom(ft) || typeof(Graphic).IsAssignableFrom(ft)))
+                        Field(mb, f.Name);    // not an EventSystem: a second one would become EventSystem.current
                 }
     }
 }

@@ -84,6 +84,14 @@ namespace InControl
             OnDeviceDetached?.Invoke(device);
         }
 
+        // Called by Engine.Reset: no pad, no subscribers.
+        internal static void Reset()
+        {
+            Devices.Clear();
+            ActiveDevice = InputDevice.Null;
+            OnDeviceAttached = OnDeviceDetached = null;
+        }
+
         // Called by the frame loop once at the start of each frame.
         public static void Update()
         {

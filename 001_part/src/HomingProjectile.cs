@@ -6,7 +6,7 @@ using UnityEngine;
 /// </summary>
 public class HomingProjectile : FastProjectile
 {
-    public float turnForce = 60f;
+    public float turnForce = 200f;
 
     protected override void FixedUpdate()
     {

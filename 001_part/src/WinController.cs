@@ -220,7 +220,7 @@ public class WinController : MonoBehaviour {
                 if (goldBeansCollected > levelHighScore) {
                     Debug.Log("udalo sie!");
                     Saver.Instance.levels[loadedLevel].highscore = goldBeansCollected;
-                    Saver.Instance.levels[loadedLevel].unlocked = true;
+                    Saver.Instance.levels[Mathf.Min(loadedLevel + 1, Saver.Instance.levels.Length - 1)].unlocked = true;
                     Saver.Instance.levels[loadedLevel].completed = true;
                     Saver.Instance.SaveLevels();
                     // Only the gain over the saved best is paid out. For example, best 1 and now 3

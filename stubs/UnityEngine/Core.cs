@@ -406,12 +406,15 @@ namespace UnityEngine
         /// <summary>Forgets every object, scene, resource, pending input and time; PlayerPrefs are read again from their file.</summary>
         public static void Reset()
         {
+            foreach (var g in objects) { g.destroyed = true; foreach (var c in g.components) c.destroyed = true; }
             objects.Clear(); resources.Clear(); scenes.Clear(); toDestroy.Clear(); Exceptions.Clear();
             deferred = null; pendingLoad = null; fixedTime = 0f; QuitRequested = false;
             activeScene = new Scene("", -1);
             Time.time = Time.deltaTime = Time.unscaledTime = Time.unscaledDeltaTime = Time.realtimeSinceStartup = Time.levelLoadTime = 0f;
             Time.timeScale = 1f; Time.frameCount = 0;
             Input.Reset();
+            InControl.InputManager.Reset();
+            SceneManager.ClearLoaded();
             PlayerPrefs.Reload();
         }
 
@@ -453,6 +456,7 @@ namespace UnityEngine
             Time.deltaTime = deltaTime * Time.timeScale;
             Input.BeginFrame();
             InControl.InputManager.Update();
+            ForEachBehaviour(mb => { if (!mb.started) { mb.started = true; StartScript(mb); } });
             fixedTime += Time.deltaTime;
             float frameDelta = Time.deltaTime, frameEnd = Time.time + Time.deltaTime;
             while (fixedTime >= Time.fixedDeltaTime && Time.fixedDeltaTime > 0f)
@@ -499,7 +503,7 @@ namespace UnityEngine
         }
         static void StartScript(MonoBehaviour mb)
         {
-            var result = CallWith(mb, "Start", null, true) as IEnumerator;
+            var result = CallWith(mb, "Start", null, false) as IEnumerator;
             if (result != null) StartCoroutine(mb, result, null);
         }
 
@@ -696,7 +700,7 @@ namespace UnityEngine
             (int index, Action build) scene;
             if (!scenes.TryGetValue(name, out scene)) scene = (index, null);
             foreach (var g in objects.Where(g => g.transform.parent == null && !g.keep && !g.prefab).ToList()) DestroyNow(g);
-            toDestroy.Clear();
+            toDestroy.RemoveAll(d => !d.target);
             activeScene = new Scene(name, scene.index);
             Time.levelLoadTime = Time.time;
             if (scene.build != null) Build(scene.build);
@@ -762,7 +766,7 @@ namespace UnityEngine
             bool engineType = type.Assembly == typeof(Object).Assembly;
             for (var t = type; t != null && !engineBases.Contains(t); t = t.BaseType)
                 foreach (var f in t.GetFields(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly))
-                    if (!f.IsInitOnly && !f.IsNotSerialized && (engineType || t.Assembly == typeof(Object).Assembly || f.IsPublic || f.IsDefined(typeof(SerializeField))))
+                    if (!f.IsInitOnly && !f.IsDefined(typeof(NonSerializedAttribute)) && (engineType || t.Assembly == typeof(Object).Assembly || f.IsPublic || f.IsDefined(typeof(SerializeField))))
                         yield return f;
         }
         static void CopyFields(Component from, Component to)
@@ -817,5 +821,6 @@ namespace UnityEngine.SceneManagement
         public static void LoadScene(int sceneBuildIndex) { Engine.RequestLoad(null, sceneBuildIndex); }
         public static AsyncOperation LoadSceneAsync(string sceneName) { return Engine.RequestLoad(sceneName, -1); }
         internal static void RaiseLoaded(Scene scene) { if (sceneLoaded != null) sceneLoaded(scene, LoadSceneMode.Single); }
+        internal static void ClearLoaded() { sceneLoaded = null; }
     }
 }

@@ -99,7 +99,6 @@ namespace UnityEngine
         }
         public static void Save()
         {
-            Directory.CreateDirectory(Application.persistentDataPath);
             File.WriteAllText(FilePath, JsonSerializer.Serialize(prefs));
         }
         static void Set(string key, object value) { prefs[key] = JsonSerializer.SerializeToElement(value); }
@@ -130,15 +129,15 @@ namespace UnityEngine
 
     public static class Application
     {
-        /// <summary>The folder that the environment variable GAME_DATA_PATH names; a folder in the user's data otherwise.</summary>
+        /// <summary>The folder that the environment variable GAME_DATA_PATH names (a folder in the user's data otherwise); it always exists, as in Unity.</summary>
         public static string persistentDataPath
         {
             get
             {
                 var path = Environment.GetEnvironmentVariable("GAME_DATA_PATH");
-                return string.IsNullOrEmpty(path)
-                    ? Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.LocalApplicationData), "RunnerGame")
-                    : path;
+                if (string.IsNullOrEmpty(path)) path = Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.LocalApplicationData), "RunnerGame");
+                Directory.CreateDirectory(path);
+                return path;
             }
         }
         public static string streamingAssetsPath { get { return Path.Combine(AppContext.BaseDirectory, "StreamingAssets"); } }
