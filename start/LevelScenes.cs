@@ -52,7 +52,7 @@ public static partial class Scenes
         start.tag = "Start";
 
         var player = Box("Player", null, 0f, 0.5f, 1f, 1f, "Player", false, typeof(Rigidbody2D), typeof(AudioSource),
-            typeof(PlayerSounds), typeof(PlayerAbilities), typeof(NewController), typeof(ScoreCollector));
+            typeof(PlayerSounds), typeof(PlayerAbilities), typeof(NewController));
         player.GetComponent<Rigidbody2D>().constraints = RigidbodyConstraints2D.FreezeRotation;
         var pa = player.GetComponent<PlayerAbilities>();
         pa.groundLayer = 1 << GroundLayer;
@@ -65,6 +65,7 @@ public static partial class Scenes
         Obj("BubblesParticleSystem", player, typeof(ParticleSystem));
         Box("WallCheck", player, 0.8f, 0.3f, 0.4f, 0.6f, "Untagged", true, typeof(WallCheckTrigger));
         Obj("BoosterController", null, typeof(BoostersController));
+        Obj("ScoreCollector", null, typeof(ScoreCollector)).tag = "ScoreCollector";    // the computer runners find it by tag
 
         var enemy = Obj("Enemy", null, typeof(Animator), typeof(AudioSource), typeof(AudioSource), typeof(Enemy), typeof(EnemyAnimationIntro));
         enemy.tag = "Enemy";
@@ -112,6 +113,11 @@ public static partial class Scenes
         Obj("ProgressBar", canvas, typeof(ProgressBarScript));
 
         SceneBasics();
+        var pauseButton = Btn("PauseButton", canvas, null, typeof(PauseButton));    // on-screen pause; the pause menu's Hide animation ends in PauseGame.ResumeGame
+        pauseButton.onClick.AddListener(pauseButton.GetComponent<PauseButton>().Pause);
+        var resume = Btn("ResumeButton", Path("Canvas/PauseMenu"), null, typeof(UnpauseButton));
+        resume.onClick.AddListener(resume.GetComponent<UnpauseButton>().ResumeGame);
+        GameObject.Find("TimeControl").GetComponent<PauseGame>().resumeButton = resume.gameObject;
         GameObject.Find("InGameGUI").GetComponent<InGameGUI>().looseScreenPrefab = LooseScreen();
         FillInspector();
     }

@@ -217,8 +217,7 @@ public static partial class Scenes
         (gnm.profile1Button, gnm.profile2Button) = (cm.profile1Button.GetComponent<Button>(), cm.profile2Button.GetComponent<Button>());
         (gnm.slowEnemyButton, gnm.musicSlider, gnm.fullScreenToggle, gnm.russianToggle) = (cm.slowEnemy.GetComponent<Button>(), slider, fullScreen, lm.toggleRussian);
 
-        Obj("MenuMultiplayer", null, typeof(MenuMultiplayerController));
-        Obj("TV", null, typeof(TVMultiplayer)).GetComponent<TVMultiplayer>().levelSprites = new Sprite[11];
+        MultiplayerRoom(mmcc);
         FillInspector();
         controlsPage.SetActive(false);
     }

@@ -17,6 +17,8 @@ public static partial class Scenes
         Engine.RegisterScene("EndGame", 13, EndGameScene);
         Engine.RegisterScene("Credits", 14, CreditsScene);
         Engine.RegisterScene("GameCompleted", 15, GameCompletedScene);
+        Engine.RegisterScene("Multiplayer", 16, MultiplayerLevel);
+        Engine.RegisterScene("Practice", 17, Practice);
     }
 
     /// <summary>Creates an object under <paramref name="parent"/> (or at the root) with the given components.</summary>

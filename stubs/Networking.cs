@@ -17,7 +17,7 @@ namespace UnityEngine.Networking
 
     public class NetworkIdentity : MonoBehaviour
     {
-        static uint lastId;
+        internal static uint lastId;
         public NetworkInstanceId netId = new NetworkInstanceId(++lastId);
         public bool isLocalPlayer; // host side: set on the one player object this machine controls
         public bool isServer => NetworkServer.active;
@@ -42,6 +42,8 @@ namespace UnityEngine.Networking
         {
             if (!active) { Debug.Log("SpawnObject for " + obj.name + ", NetworkServer is not active"); return; }
             Spawned.Add(obj);
+            var id = obj.GetComponent<NetworkIdentity>(); // the server gives each spawned object its own id
+            if (id != null) id.netId = new NetworkInstanceId(++NetworkIdentity.lastId);
             foreach (var b in obj.GetComponents<NetworkBehaviour>()) b.OnStartServer();
             foreach (var b in obj.GetComponents<NetworkBehaviour>()) b.OnStartClient();
         }

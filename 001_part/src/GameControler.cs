@@ -164,9 +164,9 @@ public class GameControler : MonoBehaviour
     {
         currentSceneName = scene.name;
 
-        // Anything not listed counts as a playable level, so a new menu-type scene must be added
+        // Anything not listed, and no multiplayer level, counts as a single-player level, so a new menu-type scene must be added
         // here or it will look for checkpoints and matches.
-        if ((currentSceneName != "MainMenu") && (currentSceneName != "Win") && (currentSceneName != "Credits") && (currentSceneName != "EndGame")&& (currentSceneName != "GameCompleted"))
+        if ((currentSceneName != "MainMenu") && (currentSceneName != "Win") && (currentSceneName != "Credits") && (currentSceneName != "EndGame")&& (currentSceneName != "GameCompleted") && !MultiplayerController.Instance)
         {
             Cursor.visible = false;
             // Switching to None and then Confined looks meant to reapply the confinement after a

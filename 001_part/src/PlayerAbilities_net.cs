@@ -55,7 +55,7 @@ public class PlayerAbilities_net : NetworkBehaviour {
     GameObject enemy;                       //przerażenie sprawia że gracz skacze ze skali (kumasz, bo enemy bum ;)
     float distanceToEnemy;                  //difference
 
-    BoostersController boostersControllerScript;
+    BoostersController_net boostersControllerScript;
 
 
     [Space(15)]
@@ -155,7 +155,7 @@ public class PlayerAbilities_net : NetworkBehaviour {
         emotionSounds = GameObject.FindGameObjectWithTag("PlayerSkin").GetComponent<PlayerSkinSounds>();
         enemy = GameObject.FindGameObjectWithTag("Enemy");
         scoreCollector = GameObject.FindGameObjectWithTag("ScoreCollector").GetComponent<ScoreCollector_net>();
-        boostersControllerScript = GameObject.Find("BoosterController").GetComponent<BoostersController>();
+        boostersControllerScript = GameObject.Find("BoosterController").GetComponent<BoostersController_net>();
 
         CameraFollow_net.Instance.transform.position = transform.position;
 
@@ -768,13 +768,13 @@ public class PlayerAbilities_net : NetworkBehaviour {
             if (transform.position.x - enemy.transform.position.x > 7)
             {
                 boostersControllerScript.StopCoroutine("SlowCoroutine");
-                enemy.GetComponent<Enemy>().stunned = false;
+                enemy.GetComponent<Enemy_net>().stunned = false;
                 enemy.transform.position = new Vector3(transform.position.x - (GameObject.FindGameObjectWithTag("MainCamera").GetComponent<Camera>().fieldOfView > 90 ? 10 : 7), enemy.transform.position.y, enemy.transform.position.z);
             }
             else
             {
                 boostersControllerScript.StopCoroutine("SlowCoroutine");
-                enemy.GetComponent<Enemy>().stunned = false;
+                enemy.GetComponent<Enemy_net>().stunned = false;
             }
             boostersControllerScript.matchesActive = true;
             GameObject.Find("Canvas/Buttons").SetActive(false);

@@ -17,7 +17,7 @@ public class ScoreCollector_net : MonoBehaviour
     private GameObject loose;
     
 
-    private BoostersController boosterController;
+    private BoostersController_net boosterController;
 
     private string difficulty;
     private int coinsCollected;
@@ -41,7 +41,7 @@ public class ScoreCollector_net : MonoBehaviour
 
     void Awake()
     {
-        boosterController = GameObject.Find("BoosterController").GetComponent<BoostersController>();
+        boosterController = GameObject.Find("BoosterController").GetComponent<BoostersController_net>();
 
         boxBonusGUI = GameObject.Find("Canvas/BonusPanel/BoxBonus");
         loose = GameObject.Find("LooseGui");

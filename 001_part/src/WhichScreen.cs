@@ -124,7 +124,7 @@ public class WhichScreen : MonoBehaviour
 				break;
 			case ScreenName.settingsAudio:
 				SettingsController.Instance.BackButton ();
-				ControlManager.Instance.SaveInputType();
+				Music.Instance.SaveSoundsVolume();
 				currentScreen = ScreenName.settings;
 				break;
 			case ScreenName.settingsVideo:
