@@ -32,14 +32,11 @@ namespace Steamworks
         public static readonly Dictionary<string, bool> Achievements = new Dictionary<string, bool>();
         public static int StoreCount;
 
-        public static bool RequestCurrentStats() => SteamManager.Initialized;
         public static bool SetStat(string pchName, int nData) { if (!SteamManager.Initialized) return false; IntStats[pchName] = nData; return true; }
         public static bool SetStat(string pchName, float fData) { if (!SteamManager.Initialized) return false; FloatStats[pchName] = fData; return true; }
         public static bool GetStat(string pchName, out int pData) { IntStats.TryGetValue(pchName, out pData); return SteamManager.Initialized; }
         public static bool GetStat(string pchName, out float pData) { FloatStats.TryGetValue(pchName, out pData); return SteamManager.Initialized; }
         public static bool SetAchievement(string pchName) { if (!SteamManager.Initialized) return false; Achievements[pchName] = true; return true; }
-        public static bool ClearAchievement(string pchName) { if (!SteamManager.Initialized) return false; Achievements[pchName] = false; return true; }
-        public static bool GetAchievement(string pchName, out bool pbAchieved) { Achievements.TryGetValue(pchName, out pbAchieved); return SteamManager.Initialized; }
         public static bool StoreStats() { if (!SteamManager.Initialized) return false; StoreCount++; return true; }
     }
 }

@@ -13,7 +13,6 @@ namespace UnityEngine
         // Host read-back: every parameter value set, every trigger ever set (in order), triggers not yet reset, the last state played.
         public IReadOnlyDictionary<string, object> Parameters => parameters;
         public IReadOnlyList<string> TriggersSet => triggersSet;
-        public IReadOnlyCollection<string> PendingTriggers => pendingTriggers;
         public string LastPlayedState { get; private set; }
 
         public void SetTrigger(string name) { pendingTriggers.Add(name); triggersSet.Add(name); }
@@ -23,7 +22,6 @@ namespace UnityEngine
         public void SetFloat(string name, float value) { parameters[name] = value; }
         public float GetFloat(string name) => parameters.TryGetValue(name, out var v) && v is float f ? f : 0f;
         public void SetInteger(string name, int value) { parameters[name] = value; }
-        public int GetInteger(string name) => parameters.TryGetValue(name, out var v) && v is int i ? i : 0;
         public void Play(string stateName, int layer = -1, float normalizedTime = float.NegativeInfinity) { LastPlayedState = stateName; }
     }
 
@@ -46,14 +44,8 @@ namespace UnityEngine
     public class Animation : Behaviour
     {
         readonly Dictionary<string, AnimationState> states = new Dictionary<string, AnimationState>();
-        readonly List<string> played = new List<string>();
         public AnimationClip clip;
         public bool isPlaying { get; private set; }
-
-        // Host read-back: names of the clips played, in order.
-        public IReadOnlyList<string> PlayedClips => played;
-
-        public void AddClip(AnimationClip newClip, string newName) { this[newName].clip = newClip; }
 
         // A state is made on first use, taking the default clip when the names match.
         public AnimationState this[string name]
@@ -73,11 +65,9 @@ namespace UnityEngine
             var st = this[animation];
             st.enabled = true;
             st.time = 0f;
-            played.Add(animation);
             isPlaying = true;
             return true;
         }
-        public bool IsPlaying(string name) => isPlaying && states.TryGetValue(name, out var s) && s.enabled;
         public void Stop() { foreach (var s in states.Values) { s.enabled = false; s.time = 0f; } isPlaying = false; }
     }
 }

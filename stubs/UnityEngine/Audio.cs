@@ -15,7 +15,7 @@ namespace UnityEngine
         public AudioClip clip;
         public float volume = 1f;
         public float pitch = 1f;
-        public bool loop, mute, playOnAwake = true;
+        public bool loop, mute;
         public float time;
         public bool isPlaying { get; private set; }
 
@@ -23,12 +23,10 @@ namespace UnityEngine
         public readonly List<AudioClip> OneShots = new List<AudioClip>();
 
         public void Play() { time = 0f; isPlaying = true; }
-        public void PlayDelayed(float delay) { Play(); }
         public void PlayOneShot(AudioClip clip, float volumeScale = 1f) { OneShots.Add(clip); }
         public void Stop() { isPlaying = false; time = 0f; }
         bool paused;
         public void Pause() { paused = isPlaying; isPlaying = false; }
-        public void UnPause() { if (paused) isPlaying = true; paused = false; }
     }
 
     public class AudioListener : Behaviour

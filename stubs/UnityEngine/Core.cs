@@ -17,7 +17,6 @@ namespace UnityEngine
         internal bool destroyed;
         string objectName;
         public virtual string name { get { return objectName; } set { objectName = value; } }
-        public int GetInstanceID() { return id; }
         public static implicit operator bool(Object o) { return !ReferenceEquals(o, null) && !o.destroyed; }
         public static bool operator ==(Object a, Object b)
         {
@@ -32,7 +31,6 @@ namespace UnityEngine
 
         public static void Destroy(Object o) { Engine.Destroy(o, 0f); }
         public static void Destroy(Object o, float t) { Engine.Destroy(o, t); }
-        public static void DestroyImmediate(Object o) { Engine.DestroyNow(o); }
         public static void DontDestroyOnLoad(Object o)
         {
             var go = o as GameObject ?? (o as Component)?.gameObject;
@@ -101,7 +99,6 @@ namespace UnityEngine
                 if (mb != null && mb.awoken && go.activeInHierarchy) Engine.Call(mb, value ? "OnEnable" : "OnDisable");
             }
         }
-        public bool isActiveAndEnabled { get { return enabledField && go.activeInHierarchy; } }
     }
 
     public class MonoBehaviour : Behaviour
@@ -131,7 +128,6 @@ namespace UnityEngine
         }
         public void CancelInvoke() { invokes.Clear(); }
         public void CancelInvoke(string methodName) { invokes.RemoveAll(i => i.method == methodName); }
-        public bool IsInvoking(string methodName) { return invokes.Any(i => i.method == methodName); }
     }
 
     public sealed class GameObject : Object
@@ -260,7 +256,6 @@ namespace UnityEngine
         public Transform root { get { return parentField == null ? this : parentField.root; } }
         public int childCount { get { return children.Count; } }
         public Transform GetChild(int index) { return children[index]; }
-        public int GetSiblingIndex() { return parentField == null ? 0 : parentField.children.IndexOf(this); }
         public IEnumerator GetEnumerator() { return children.ToList().GetEnumerator(); }
         public Transform Find(string path)
         {
@@ -355,7 +350,6 @@ namespace UnityEngine
     {
         public bool isDone { get; internal set; }
         public float progress { get { return isDone ? 1f : 0f; } }
-        public bool allowSceneActivation = true;
     }
 
     public sealed class Coroutine : YieldInstruction
@@ -810,7 +804,6 @@ namespace UnityEngine.SceneManagement
         public string name { get; }
         public int buildIndex { get; }
         public bool isLoaded { get { return true; } }
-        public bool IsValid() { return true; }
     }
 
     public static class SceneManager

@@ -43,7 +43,6 @@ namespace UnityEngine.EventSystems
     {
         static EventSystem last;
         public GameObject firstSelectedGameObject;
-        public bool sendNavigationEvents = true;
         public GameObject currentSelectedGameObject { get; private set; }
         bool selecting;
 
@@ -82,7 +81,5 @@ namespace UnityEngine.EventSystems
     {
         public string horizontalAxis = "Horizontal";
         public string verticalAxis = "Vertical";
-        public string submitButton = "Submit";
-        public string cancelButton = "Cancel";
     }
 }

@@ -71,9 +71,7 @@ namespace UnityEngine
         public static bool anyKey { get { return held.Count > 0; } }
         public static bool anyKeyDown { get { return down.Count > 0; } }
         public static bool GetMouseButtonDown(int button) { return GetKeyDown(KeyCode.Mouse0 + button); }
-        public static bool GetMouseButton(int button) { return GetKey(KeyCode.Mouse0 + button); }
         public static bool GetButtonDown(string button) { return down.Contains("button:" + button) || (buttonKeys.ContainsKey(button) && GetKeyDown(buttonKeys[button])); }
-        public static bool GetButton(string button) { return held.Contains("button:" + button) || (buttonKeys.ContainsKey(button) && GetKey(buttonKeys[button])); }
         public static float GetAxis(string axis)
         {
             float v;
@@ -82,7 +80,6 @@ namespace UnityEngine
             if (axis == "Vertical") return (GetKey(KeyCode.UpArrow) ? 1f : 0f) - (GetKey(KeyCode.DownArrow) ? 1f : 0f);
             return 0f;
         }
-        public static float GetAxisRaw(string axis) { return GetAxis(axis); }
     }
 
     public static class PlayerPrefs
@@ -120,8 +117,6 @@ namespace UnityEngine
             JsonElement e;
             return prefs.TryGetValue(key, out e) && e.ValueKind == JsonValueKind.String ? e.GetString() : defaultValue;
         }
-        public static bool HasKey(string key) { return prefs.ContainsKey(key); }
-        public static void DeleteKey(string key) { prefs.Remove(key); }
         public static void DeleteAll() { prefs.Clear(); }
     }
 
@@ -171,6 +166,5 @@ namespace UnityEngine
         public static void LogWarning(object message) { Log(message); }
         public static void LogError(object message) { if (unityLogger.logEnabled) Console.Error.WriteLine(message); }
         public static void DrawRay(Vector3 start, Vector3 dir, Color color) { }
-        public static void DrawLine(Vector3 start, Vector3 end, Color color) { }
     }
 }
