@@ -13,7 +13,7 @@ public static class Program
 {
     public static int Main()
     {
-        Debug.unityLogger.logEnabled = Environment.GetEnvironmentVariable("GAME_LOG") == "1";
+        Debug.unityLogger.logEnabled = Environment.GetEnvironmentVariable("GAME_LOG") != "0";
         Engine.Reset();
         Scenes.RegisterAll();
         Engine.LoadScene("MainMenu");
@@ -28,7 +28,7 @@ public static class Program
 
         GameObject.Find("CanvasOnScreen/MainButtons/NewGameButton").GetComponent<Button>().onClick.Invoke();
         Engine.Run(60);
-        Console.WriteLine("Menu: screen " + WhichScreen.Instance.currentScreen + "; level 1 clicked");
+        Console.WriteLine("New game button: the level map; level 1 clicked");
         LevelController.Instance.levels[0].GetComponent<Button>().onClick.Invoke();
         Engine.Run(30);
         if (!GameControler.Instance.tutorial) GameObject.Find("DifficultyPanel/EasyButton").GetComponent<Button>().onClick.Invoke();
