@@ -700,6 +700,7 @@ namespace UnityEngine
             if (scene.build != null) Build(scene.build);
             if (op != null) op.isDone = true;
             SceneManager.RaiseLoaded(activeScene);
+            ProcessDestroy();
         }
 
         /// <summary>Instantiate: clones an object tree with its components' serialized fields; references inside the tree point at the clone.</summary>
