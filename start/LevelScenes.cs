@@ -53,17 +53,8 @@ public static partial class Scenes
 
         var player = Box("Player", null, 0f, 0.5f, 1f, 1f, "Player", false, typeof(Rigidbody2D), typeof(AudioSource),
             typeof(PlayerSounds), typeof(PlayerAbilities), typeof(NewController));
-        player.GetComponent<Rigidbody2D>().constraints = RigidbodyConstraints2D.FreezeRotation;
-        var pa = player.GetComponent<PlayerAbilities>();
-        pa.groundLayer = 1 << GroundLayer;
-        var sounds = player.GetComponent<PlayerSounds>();
-        sounds.jumpClips = sounds.hitClips = sounds.deathClips = clip;
-        Obj("Skin", player, typeof(Animator), typeof(AudioSource), typeof(PlayerSkinSounds));
-        Path("Player/Skin/Body/Farts/FartStop", typeof(ParticleSystem));
-        Obj("Ghost", Obj("Ghost", player), typeof(Animator)).transform.parent.gameObject.SetActive(false);
-        Obj("RoughCollider", player);
-        Obj("BubblesParticleSystem", player, typeof(ParticleSystem));
-        Box("WallCheck", player, 0.8f, 0.3f, 0.4f, 0.6f, "Untagged", true, typeof(WallCheckTrigger));
+        player.GetComponent<PlayerAbilities>().groundLayer = 1 << GroundLayer;
+        Runner(player);
         Obj("BoosterController", null, typeof(BoostersController));
         Obj("ScoreCollector", null, typeof(ScoreCollector)).tag = "ScoreCollector";    // the computer runners find it by tag
 

@@ -33,12 +33,15 @@ public static partial class Scenes
         return lm;
     }
 
-    /// <summary>A character skin prefab as LoadSkin and Doodler use it: Animator, sounds and Body/Farts/FartStop.</summary>
-    public static GameObject SkinPrefab(string name)
+    /// <summary>A character skin prefab as LoadSkin and Doodler use it.</summary>
+    public static GameObject SkinPrefab(string name) { return Engine.Prefab(Skin(name, null)); }
+
+    /// <summary>A character skin, on a runner or as a prefab: Animator, sounds and Body/Farts/FartStop.</summary>
+    static GameObject Skin(string name, GameObject parent)
     {
-        var skin = Obj(name, null, typeof(Animator), typeof(AudioSource), typeof(PlayerSkinSounds));
+        var skin = Obj(name, parent, typeof(Animator), typeof(AudioSource), typeof(PlayerSkinSounds));
         Obj("FartStop", Obj("Farts", Obj("Body", skin)), typeof(ParticleSystem));
-        return Engine.Prefab(skin);
+        return skin;
     }
 
     public static void MainMenu()

@@ -57,9 +57,7 @@ public static partial class Scenes
         var match = Engine.Prefab(Box("ThrownMatch", null, 0f, 0f, 0.5f, 0.5f, "Untagged", true, typeof(Rigidbody2D), typeof(NetworkIdentity), typeof(Projectile_net)));
         var player = Engine.Prefab(Box("NetworkPlayer", null, 0f, 0.5f, 1f, 1f, "Player", false, typeof(Rigidbody2D), typeof(AudioSource),
             typeof(PlayerSounds), typeof(NetworkIdentity), typeof(PlayerAbilities_net), typeof(NewController_net), typeof(PlayerSetup)));
-        var skin = Obj("Skin", player, typeof(Animator), typeof(AudioSource), typeof(PlayerSkinSounds));
-        skin.tag = "PlayerSkin";
-        Runner(player, skin);
+        Runner(player).tag = "PlayerSkin";
         var pa = player.GetComponent<PlayerAbilities_net>();
         (pa.groundLayer, pa.projectile) = (1 << GroundLayer, match);
         player.GetComponent<PlayerSetup>().componentsToDisable = new Behaviour[] { player.GetComponent<NewController_net>() };
@@ -131,16 +129,16 @@ public static partial class Scenes
     static GameObject Fake(string name, string tag, float x)
     {
         var fake = Box(name, null, x, 0.5f, 1f, 1f, tag, false, typeof(Rigidbody2D), typeof(AudioSource), typeof(PlayerSounds), typeof(FakePlayerAbilities));
-        Runner(fake, Obj("Skin", fake, typeof(Animator), typeof(AudioSource), typeof(PlayerSkinSounds)));
+        Runner(fake);
         var f = fake.GetComponent<FakePlayerAbilities>();
         (f.groundLayer, f.jumpHeight, f.hurtSpeed) = (1 << GroundLayer, 28f, 3f);
         return fake;
     }
 
-    /// <summary>What every runner holds besides its scripts: farts under the skin, the ghost, colliders, bubbles and sounds.</summary>
-    static void Runner(GameObject runner, GameObject skin)
+    /// <summary>What every runner holds besides its scripts: the skin (returned), the ghost, colliders, bubbles and sounds.</summary>
+    static GameObject Runner(GameObject runner)
     {
-        Obj("FartStop", Obj("Farts", Obj("Body", skin)), typeof(ParticleSystem));
+        var skin = Skin("Skin", runner);
         Obj("Ghost", Obj("Ghost", runner), typeof(Animator)).transform.parent.gameObject.SetActive(false);
         Obj("RoughCollider", runner);
         Obj("BubblesParticleSystem", runner, typeof(ParticleSystem));
@@ -148,5 +146,6 @@ public static partial class Scenes
         var sounds = runner.GetComponent<PlayerSounds>();
         sounds.jumpClips = sounds.hitClips = sounds.deathClips = new[] { new AudioClip() };
         runner.GetComponent<Rigidbody2D>().constraints = RigidbodyConstraints2D.FreezeRotation;
+        return skin;
     }
 }

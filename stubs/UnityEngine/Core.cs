@@ -450,7 +450,7 @@ namespace UnityEngine
             Time.deltaTime = deltaTime * Time.timeScale;
             Input.BeginFrame();
             InControl.InputManager.Update();
-            ForEachBehaviour(mb => { if (!mb.started) { mb.started = true; StartScript(mb); } });
+            StartNewScripts();
             fixedTime += Time.deltaTime;
             float frameDelta = Time.deltaTime, frameEnd = Time.time + Time.deltaTime;
             while (fixedTime >= Time.fixedDeltaTime && Time.fixedDeltaTime > 0f)
@@ -464,7 +464,7 @@ namespace UnityEngine
             }
             Time.deltaTime = frameDelta;
             Time.time = frameEnd;
-            ForEachBehaviour(mb => { if (!mb.started) { mb.started = true; StartScript(mb); } });
+            StartNewScripts();
             ForEachBehaviour(mb => Call(mb, "Update"));
             ResumeCoroutines(o => !(o is WaitForFixedUpdate) && !(o is WaitForEndOfFrame));
             RunInvokes();
@@ -495,6 +495,8 @@ namespace UnityEngine
             foreach (var mb in Components<MonoBehaviour>())
                 if (!mb.destroyed && mb.enabledField && mb.go.activeInHierarchy && mb.awoken) action(mb);
         }
+        // Start runs once, before a script's first FixedUpdate or Update.
+        static void StartNewScripts() { ForEachBehaviour(mb => { if (!mb.started) { mb.started = true; StartScript(mb); } }); }
         static void StartScript(MonoBehaviour mb)
         {
             var result = CallWith(mb, "Start", null, false) as IEnumerator;
