@@ -29,7 +29,6 @@ public class LevelTests
     }
 
     static KeyCode Key(string action) => (KeyCode)Enum.Parse(typeof(KeyCode), PlayerPrefs.GetString(action));
-    static void Tap(KeyCode key) { Input.Press(key); Engine.Frame(); Input.Release(key); Engine.Frame(); }
     static void Hold(KeyCode key, int frames) { Input.Press(key); Engine.Run(frames); Input.Release(key); }
     static void PadTap(InputDevice pad, InputControlType b) { pad.Press(b); Engine.Frame(); pad.Release(b); }
     static string Text(string path) => GameObject.Find(path).GetComponent<Text>().text;
@@ -76,7 +75,7 @@ public class LevelTests
         Assert.InRange(p.transform.position.x - x, 5f, 7f);               // 12 units/s
         Assert.InRange(Camera.main.transform.position.x - p.transform.position.x, 0f, 6f);    // the camera follows, looking ahead
 
-        Tap(Key("Jump"));
+        TestGame.Tap(Key("Jump"));
         Assert.True(p.jumped && p.doubleJump);
         Assert.Equal(p.jumpHeight, p.rigidbody2d.velocity.y);
         Engine.Run(10);                                                   // off the ground
@@ -149,7 +148,7 @@ public class LevelTests
             Engine.Frame();
             Assert.Equal(dx < 7f, warning.GetBool("StunningFartsWarning"));
         }
-        Tap(Key("SlowEnemy"));                                            // the stunning fart stops it for enemySlowTime
+        TestGame.Tap(Key("SlowEnemy"));                                            // the stunning fart stops it for enemySlowTime
         Assert.True(enemy.stunned);
         Engine.RunSeconds(Saver.Instance.enemySlowTime - 0.2f);
         Assert.True(enemy.stunned);
@@ -157,16 +156,16 @@ public class LevelTests
         Engine.RunSeconds(0.4f);
         Assert.False(enemy.stunned);
         Behind(5f);
-        Tap(Key("SlowEnemy"));                                            // one stunning fart per level (slowEnemyAmount 1)
+        TestGame.Tap(Key("SlowEnemy"));                                            // one stunning fart per level (slowEnemyAmount 1)
         Assert.False(enemy.stunned);
 
-        Tap(Key("FartyJump"));                                            // each power jump or dash costs a match, shown and saved
+        TestGame.Tap(Key("FartyJump"));                                            // each power jump or dash costs a match, shown and saved
         Assert.Equal(Saver.Instance.fartJumpVelocity, p.rigidbody2d.velocity.y);
         Assert.Equal(1, Saver.Instance.matches);
         Assert.Equal("1", Text("Canvas/Indicators/Matches/Text"));
         Engine.RunSeconds(Saver.Instance.waitTimeAfterBooster + 0.1f);
         Land(p);
-        Tap(Key("FartyDash"));
+        TestGame.Tap(Key("FartyDash"));
         Assert.True(p.rigidbody2d.velocity.x >= Saver.Instance.fartDashX);
         Assert.Equal(0, Saver.Instance.matches);
         Assert.True(enemy.enemyCanKill, "still running");
@@ -179,15 +178,15 @@ public class LevelTests
     public void J05_BoostersRefused()
     {
         var p = Level(matches: 2, before: () => Saver.Instance.waitTimeAfterBooster = 0.5f);    // as the cooldown perk sets it
-        Tap(Key("FartyJump"));
-        Tap(Key("FartyDash"));                                            // during the cooldown
+        TestGame.Tap(Key("FartyJump"));
+        TestGame.Tap(Key("FartyDash"));                                            // during the cooldown
         Assert.Equal(1, Saver.Instance.matches);
         Engine.RunSeconds(Saver.Instance.waitTimeAfterBooster + 0.1f);
-        Tap(Key("FartyDash"));
+        TestGame.Tap(Key("FartyDash"));
         Assert.Equal(0, Saver.Instance.matches);
         Engine.RunSeconds(Saver.Instance.waitTimeAfterBooster + 0.1f);
         Land(p);
-        Tap(Key("FartyJump"));                                            // no matches left: only the empty cloud
+        TestGame.Tap(Key("FartyJump"));                                            // no matches left: only the empty cloud
         Assert.Equal((0, 0f), (Saver.Instance.matches, p.rigidbody2d.velocity.y));
         Assert.Empty(Engine.Exceptions);
     }
@@ -305,7 +304,7 @@ public class LevelTests
         float full = Music.Instance.defaultMusicVolume;
         Engine.RunSeconds(1.1f);
         Assert.Equal(full, music.volume);
-        Tap(KeyCode.Escape);
+        TestGame.Tap(KeyCode.Escape);
         Assert.True(Time.timeScale == 0f && PauseGame.Instance.gamePaused);
         Assert.Contains("Show", anim.TriggersSet);
         float x = p.transform.position.x;
@@ -335,11 +334,11 @@ public class LevelTests
         GameControler.Instance.tutorial = false;
         GameControler.Instance.SetLevelHard(1);
         Engine.Run(30);
-        Tap(KeyCode.Escape);                                              // during the intro
+        TestGame.Tap(KeyCode.Escape);                                              // during the intro
         Assert.True(Time.timeScale == 1f && !PauseGame.Instance.gamePaused && !PauseGame.Instance.pauseAllowed);
         Assert.True(Engine.RunUntil(() => NewController.Instance.enabled, 300));
         Catch();
-        Tap(KeyCode.Escape);                                              // dead
+        TestGame.Tap(KeyCode.Escape);                                              // dead
         Assert.True(Time.timeScale == 1f && !PauseGame.Instance.gamePaused);
         Assert.Empty(Engine.Exceptions);
     }
@@ -358,12 +357,12 @@ public class LevelTests
         Assert.True(tut.screenJump.activeSelf);
         Assert.Equal("UpArrow", tut.screenJump.transform.Find("Key/Text").GetComponent<Text>().text);
         Assert.False(PauseGame.Instance.pauseAllowed);
-        Tap(KeyCode.UpArrow);                                             // too soon after the hint opened
+        TestGame.Tap(KeyCode.UpArrow);                                             // too soon after the hint opened
         Engine.RunSeconds(0.6f);
-        Tap(KeyCode.Space);                                               // not the bound key
+        TestGame.Tap(KeyCode.Space);                                               // not the bound key
         Assert.True(tut.screenJump.activeSelf && Time.timeScale == 0f);
 
-        Tap(KeyCode.UpArrow);
+        TestGame.Tap(KeyCode.UpArrow);
         Assert.True(!tut.screenJump.activeSelf && Time.timeScale == 1f && PauseGame.Instance.pauseAllowed);
         Assert.True(PlayerAbilities.Instance.jumped);                     // the hint's action is done
         Assert.True(Engine.RunUntil(() => tut.screenDoubleJump.activeSelf, 300));

@@ -167,7 +167,7 @@ public class MenuTests
 
         cm.jump.GetComponent<Button>().onClick.Invoke();                        // waits for a key
         Assert.Equal("", cm.jump.GetComponentInChildren<Text>().text);
-        PressKey(KeyCode.J);
+        TestGame.Tap(KeyCode.J);
         Assert.Equal("J", cm.jump.GetComponentInChildren<Text>().text);
 
         cm.padButton.GetComponentInChildren<Button>().OnPointerClick(null);     // no pad plugged in: the pad tab is off
@@ -184,7 +184,7 @@ public class MenuTests
         GameControler.Instance.tutorial = false;                                // the next level jumps on the new key
         GameControler.Instance.SetLevelHard(1);
         Engine.RunSeconds(2f);
-        PressKey(KeyCode.J);
+        TestGame.Tap(KeyCode.J);
         Assert.True(PlayerAbilities.Instance.jumped);
         Assert.Empty(Engine.Exceptions);
     }
@@ -201,7 +201,6 @@ public class MenuTests
         return ControlManager.Instance;
     }
 
-    static void PressKey(KeyCode key) { Input.Press(key); Engine.Frame(); Input.Release(key); Engine.Frame(); }
 
     [Fact]
     public void Rebind_KeyAlreadyBoundOrEscapeRefused()
@@ -209,12 +208,12 @@ public class MenuTests
         var cm = OpenControls();
         var text = cm.jump.GetComponentInChildren<Text>();
         cm.ChangeKey(cm.jump);
-        PressKey(KeyCode.W);                                                    // FartyJump's key
+        TestGame.Tap(KeyCode.W);                                                    // FartyJump's key
         Assert.Equal((KeyCode.Space, "Space"), (cm.keys["Jump"], text.text));
         cm.ChangeKey(cm.jump);
-        PressKey(KeyCode.Escape);
+        TestGame.Tap(KeyCode.Escape);
         Assert.Equal((KeyCode.Space, "Space"), (cm.keys["Jump"], text.text));
-        PressKey(KeyCode.K);                                                    // no rebind pending: ignored
+        TestGame.Tap(KeyCode.K);                                                    // no rebind pending: ignored
         Assert.Equal(KeyCode.Space, cm.keys["Jump"]);
     }
 

@@ -25,6 +25,9 @@ public static class TestGame
         Engine.Run(60);
     }
 
+    /// <summary>Presses and releases a key, a frame each.</summary>
+    public static void Tap(KeyCode key) { Input.Press(key); Engine.Frame(); Input.Release(key); Engine.Frame(); }
+
     /// <summary>Quits (PlayerPrefs saved) and starts again on the same save.</summary>
     public static void Restart()
     {
