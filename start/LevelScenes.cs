@@ -97,6 +97,8 @@ public static partial class Scenes
         Path("Canvas/Indicators/Matches/MatchesImage/MatchesCounter", typeof(Image));
         Path("Canvas/Indicators/Matches/MatchesImage", typeof(Animation));
         Path("Canvas/Indicators/Matches/Text", typeof(Text));
+        Path("Canvas/Points/GreenBeans/Text", typeof(Text));
+        Path("Canvas/Points/GoldBeans/Text", typeof(Text));
         foreach (var p in new[] { "Canvas/Points", "Canvas/BonusPanel", "Canvas/Counters/CheckpointCounter", "Canvas/Counters/StartRun" }) Path(p);
         Path("Canvas/LooseScreenSpawnPoint").tag = "LooseScreenSpawnPoint";
         Path("Canvas/StunningFartsWarning", typeof(Animator), typeof(AudioSource), typeof(StunningFartsWarning));

@@ -116,6 +116,9 @@ public class LevelTests
         Zone(1f, typeof(Fly));
         Assert.True(Engine.RunUntil(() => p.flying, 30));
         Assert.True(p.transform.Find("Ghost").gameObject.activeSelf && !BoostersController.Instance.boostersActive);
+        float y = p.transform.position.y;
+        Engine.RunSeconds(0.3f);
+        Assert.True(p.transform.position.y <= y);                         // no rising without the key
         Hold(Key("Jump"), 3);
         Assert.True(p.rigidbody2d.velocity.y > 0f);                       // the ghost rises while jump is held
         Zone(2f, typeof(Fly)).GetComponent<Fly>().ghostOrNotGhost = false;
@@ -243,6 +246,12 @@ public class LevelTests
         Engine.RunSeconds(1f);
         Assert.Equal("MainMenu", SceneManager.GetActiveScene().name);
         Assert.Equal(1f, Time.timeScale);
+
+        GameControler.Instance.SetLevelHarder(1);
+        Assert.True(Engine.RunUntil(() => NewController.Instance && NewController.Instance.enabled, 300));
+        Catch();
+        LooseMonsters.Instance.AddGreenBeans();                           // harder: the lose screen's event shows the saved beans
+        Assert.Equal(Saver.Instance.greenBeans.ToString(), GameObject.Find("Canvas").transform.Find("Points/GreenBeans/Text").GetComponent<Text>().text);
         Assert.Empty(Engine.Exceptions);
     }
 

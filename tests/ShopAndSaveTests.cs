@@ -161,7 +161,7 @@ public class ShopAndSaveTests
         Assert.Equal("completeGame", Music());
         UnityEngine.Object.FindObjectOfType<GameCompletedController>().End();
         Engine.Run(2);
-        Assert.Equal("MainMenu", Scene);
+        Assert.Equal(("MainMenu", "MainMenu"), (Scene, Music()));           // the menu's music comes back
         Assert.Empty(Engine.Exceptions);
     }
 

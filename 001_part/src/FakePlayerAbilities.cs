@@ -76,7 +76,7 @@ public class FakePlayerAbilities : MonoBehaviour
     public float flyGravity = 5f;
 
     public float maxFlyVelocityYAsc = 10f;
-    public float maxFlyVelocityYDesc = 17f;
+    public float maxFlyVelocityYDesc = -15f;
 
     private float smoothAngleTime = .01f;
     private float smoothAngleRollVelocity;

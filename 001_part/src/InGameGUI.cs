@@ -67,12 +67,8 @@ public class InGameGUI : MonoBehaviour {
 			heartGameObject = GameObject.Find ("Canvas/Indicators/Lifes");
 			heartText = GameObject.Find ("Canvas/Indicators/Lifes/Text").GetComponent<Text> ();
 		
-			// Points texts exist only in MainMenu among non-Win scenes; elsewhere
-			// UpdateBeansPointsText would hit null.
-			if (SceneManager.GetActiveScene ().name == "MainMenu") {
-				greenBeansPointsText = GameObject.Find ("Canvas/Points/GreenBeans/Text").GetComponent<Text> ();
-				goldBeansPointsText = GameObject.Find ("Canvas/Points/GoldBeans/Text").GetComponent<Text> ();
-			}
+			greenBeansPointsText = GameObject.Find ("Canvas/Points/GreenBeans/Text").GetComponent<Text> ();
+			goldBeansPointsText = GameObject.Find ("Canvas/Points/GoldBeans/Text").GetComponent<Text> ();
 		
 			checkpointCounter = GameObject.Find ("Canvas/Counters/CheckpointCounter");
 			onStartRun = GameObject.Find ("Canvas/Counters/StartRun");

@@ -1,5 +1,6 @@
 using System.Collections;
 using UnityEngine;
+using UnityEngine.SceneManagement;
 
 /// <summary>
 /// Persistent music player: plays the clip the scene assigned under the given name and fades the
@@ -33,6 +34,16 @@ public class Music : MonoBehaviour
         defaultMusicVolume = PlayerPrefs.GetFloat("MusicVolume", defaultMusicVolume);
         AudioListener.volume = PlayerPrefs.GetFloat("EffectsVolume", 1f);
         source.volume = defaultMusicVolume;
+        SceneManager.sceneLoaded += OnSceneLoaded;
+    }
+
+    // the menu's music comes back with the menu, whatever scene led there
+    void OnSceneLoaded(Scene scene, LoadSceneMode mode)
+    {
+        if (scene.name == "MainMenu")
+        {
+            PlayMusic("MainMenu");
+        }
     }
 
     public void PlayMusic(string musicName)

@@ -78,7 +78,7 @@ public class PlayerAbilities : MonoBehaviour
     float flyAngle;
     public float flyGravity = 5f;
     public float maxFlyVelocityYAsc = 10f;
-    public float maxFlyVelocityYDesc = 17f;
+    public float maxFlyVelocityYDesc = -15f;
     float flyVelocityYAsc;
     float flyiningMultiplier = 0.1f;
 
