@@ -10,8 +10,8 @@ public static partial class Scenes
     const int GroundLayer = 8;
     const float Tall = 10000f;    // without gravity a jump rises for good: checkpoints, finish and hint zones span the height
 
-    /// <summary>Level "1": a flat run. Beans and matches lie before x 13 (passed during the 1.5 s intro), checkpoints stand at
-    /// x 25/40/55 and the finish at 70; the runner does 12 units/s.</summary>
+    /// <summary>Levels "1" to "10": a flat run. Beans and matches lie before x 13 (passed during the 1.5 s intro), checkpoints stand at
+    /// x 25/40/55 with analytics progression markers 1/2/3 before them, and the finish at 70; the runner does 12 units/s.</summary>
     public static void Level1() { Level(); }
 
     /// <summary>The tutorial: level "1"'s objects plus TutController, its hint screens (_jump …) and zones jump, doubleJump, bonus.</summary>
@@ -26,6 +26,8 @@ public static partial class Scenes
         tut.lifes = GameObject.Find("Canvas/Indicators/Lifes");
         tut.progressBar = GameObject.Find("Canvas/ProgressBar");
         tut.bonusPanel = GameObject.Find("Canvas/BonusPanel");
+        foreach (var f in "xboxAction1 xboxAction2 xboxAction3 xboxAction4 psAction1 psAction2 psAction3 psAction4 dPadUp dPadRight dPadLeft".Split(' '))
+            typeof(TutController).GetField(f).SetValue(tut, new Sprite { name = f });
         var s = new[] { "jump", "doubleJump", "climb", "fartDash", "stopEnemy", "fartJump", "matches", "bonus" }.Select(n =>
         {
             Path("Canvas/Screens/_" + n + "/Key/Text", typeof(Text));
@@ -86,6 +88,9 @@ public static partial class Scenes
             b.GetComponent<BonusScript>().whatIsIt = what;
             if (tag == "Match") b.AddComponent<ReplaceMatch>();
         }
+        for (int i = 1; i <= 3; i++)
+            Box("Progression" + i, null, 5f + 15f * i, 0f, 1f, Tall, "Untagged", true, typeof(AnalyticsLevelProgression))
+                .GetComponent<AnalyticsLevelProgression>().levelProgressionNumber = i;
         Box("Finish", null, 70f, 0f, 1f, Tall, "Win", true, typeof(Win));
 
         var canvas = Obj("Canvas", null, typeof(Canvas));
@@ -99,7 +104,8 @@ public static partial class Scenes
         Path("Canvas/Indicators/Matches/Text", typeof(Text));
         Path("Canvas/Points/GreenBeans/Text", typeof(Text));
         Path("Canvas/Points/GoldBeans/Text", typeof(Text));
-        foreach (var p in new[] { "Canvas/Points", "Canvas/BonusPanel", "Canvas/Counters/CheckpointCounter", "Canvas/Counters/StartRun" }) Path(p);
+        foreach (var p in new[] { "Canvas/Points", "Canvas/BonusPanel", "Canvas/Counters/CheckpointCounter" }) Path(p);
+        Path("Canvas/Counters/StartRun", typeof(Text), typeof(LocalizedText), typeof(RunTextChange));
         Path("Canvas/LooseScreenSpawnPoint").tag = "LooseScreenSpawnPoint";
         Path("Canvas/StunningFartsWarning", typeof(Animator), typeof(AudioSource), typeof(StunningFartsWarning));
         Path("Canvas/FadeScreen", typeof(Animator), typeof(FadeScreen));

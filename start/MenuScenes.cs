@@ -71,7 +71,7 @@ public static partial class Scenes
         mmcc.pointsAnimator = points;
         mmcc.backButtonAnimator = back.GetComponent<Animator>();
         mmcc.windSound = Obj("WindSound", null, typeof(AudioSource), typeof(WindWhistleScript)).GetComponent<WindWhistleScript>();
-        mmcc.windSound.audioClips = new AudioClip[1];
+        (mmcc.windSound.audioClips, mmcc.windSound.pitchMin, mmcc.windSound.pitchMax) = (new[] { new AudioClip { name = "Wind" } }, 0.8f, 1.2f);
         var buttons = Path("CanvasOnScreen/MainButtons");
         var newGame = Btn("NewGameButton", buttons, mmcc.GoToSinglePlayer);
         var shop = Btn("ShopButton", buttons, mmcc.GoToDoodlers);
@@ -174,7 +174,8 @@ public static partial class Scenes
             m.GetComponent<Button>().onClick.AddListener(m.SelectDoodler);
             var price = Ui("Price", m.gameObject);
             Ui("Image", price, typeof(Image));
-            Ui("Text", price, typeof(Text), typeof(Price)).GetComponent<Price>().doodler = d;
+            Ui("Text", price, typeof(Text));
+            Ui("Text", Ui("PriceTag", d.gameObject), typeof(Text), typeof(Price)).GetComponent<Price>().doodler = d;    // the character's own tag
         }
 
         // Settings: panels, volume, video, form, languages, credits and the controls.
@@ -188,10 +189,15 @@ public static partial class Scenes
         var slider = Ui("MusicSlider", settings, typeof(Slider), typeof(SoundSliderController)).GetComponent<Slider>();
         slider.onValueChanged.AddListener(slider.GetComponent<SoundSliderController>().ChangeVolume);
         var fullScreen = Ui("FullScreenToggle", settings, typeof(Toggle)).GetComponent<Toggle>();
-        fullScreen.onValueChanged.AddListener(Obj("ResolutionManager", settings, typeof(ResolutionManager)).GetComponent<ResolutionManager>().SetFullscreen);
+        var resolution = Obj("ResolutionManager", settings, typeof(ResolutionManager)).GetComponent<ResolutionManager>();
+        fullScreen.onValueChanged.AddListener(resolution.SetFullscreen);
+        Btn("NextResolutionButton", settings, resolution.NextResolution);
+        Btn("PreviousResolutionButton", settings, resolution.PreviousResolution);
         var form = Ui("FormToggle", settings, typeof(Toggle), typeof(FormToggle));
         form.GetComponent<Toggle>().onValueChanged.AddListener(on => form.GetComponent<FormToggle>().ToggleActivation());
-        Ui("Credits", settings, typeof(Credits));
+        var credits = Ui("Credits", settings, typeof(Credits)).GetComponent<Credits>();
+        Btn("OpenCreditsButton", GameObject.Find("Settings/CreditsPanel"), credits.OpenCreditsButton);
+        Btn("CloseCreditsButton", credits.gameObject, credits.CloseCreditsButton);
         var languages = Obj("LanguageToggles", settings, typeof(ToggleGroup)).GetComponent<ToggleGroup>();
         foreach (var l in Enum.GetNames(typeof(LocalizationManager.Language)))
         {

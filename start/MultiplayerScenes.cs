@@ -97,6 +97,8 @@ public static partial class Scenes
         Level();
         var projectile = Engine.Prefab(Box("Projectile", null, 0f, 0f, 0.3f, 0.3f, "Untagged", false, typeof(Rigidbody2D), typeof(Animator), typeof(Projectile)));
         Box("Trigger", projectile, 0f, 0f, 0.5f, 0.5f, "Untagged", true, typeof(ProjectileTrigger)).GetComponent<ProjectileTrigger>().projectile = projectile.GetComponent<Projectile>();
+        var fast = Engine.Prefab(Box("FastProjectile", null, 0f, 0f, 0.3f, 0.3f, "Untagged", true, typeof(Rigidbody2D), typeof(FastProjectile)));
+        var homing = Engine.Prefab(Box("HomingProjectile", null, 0f, 0f, 0.3f, 0.3f, "Untagged", true, typeof(Rigidbody2D), typeof(HomingProjectile)));
         var trap = Engine.Prefab(Obj("Trap", null, typeof(Rigidbody2D), typeof(Animator), typeof(Trap)));
         Box("Trigger", trap, 0f, 0f, 1f, 1f, "Untagged", true, typeof(TrapTrigger)).GetComponent<TrapTrigger>().trap = trap.GetComponent<Trap>();
         var explosion = Engine.Prefab(Obj("Explosion", null, typeof(CircleCollider2D), typeof(BombExplosion)));
@@ -107,6 +109,8 @@ public static partial class Scenes
         var bombTrigger = Obj("Trigger", bomb, typeof(CircleCollider2D), typeof(RangeBombTrigger));
         (bombTrigger.GetComponent<CircleCollider2D>().radius, bombTrigger.GetComponent<CircleCollider2D>().isTrigger) = (0.3f, true);
         bombTrigger.GetComponent<RangeBombTrigger>().bomb = bomb.GetComponent<RangeBomb>();
+        var setBomb = Engine.Prefab(Obj("Bomb", null, typeof(Rigidbody2D), typeof(CircleCollider2D), typeof(BombExplosion)));    // set down: pushed up, its blast pushes
+        (setBomb.GetComponent<CircleCollider2D>().radius, setBomb.GetComponent<CircleCollider2D>().isTrigger) = (2f, true);
 
         var shooters = new[] { GameObject.Find("Player"), Fake("Fake1", "Fake_Player_1", 6f), Fake("Fake2", "Fake_Player_2", 3f),
             Fake("Target", "Fake_Player_2", 12f), Fake("Ghost", "Fake_Player_3", 20f) };
@@ -115,7 +119,7 @@ public static partial class Scenes
         foreach (var s in shooters)
         {
             var w = s.AddComponent<MultiplayerFakeAbilities>();
-            (w.projectile, w.fastProjectile, w.homingProjectile, w.bomb, w.rangeBomb, w.trap) = (projectile, projectile, projectile, bomb, bomb, trap);
+            (w.projectile, w.fastProjectile, w.homingProjectile, w.bomb, w.rangeBomb, w.trap) = (projectile, fast, homing, setBomb, bomb, trap);
             w.aimLinePrefab = aimLine;
         }
         foreach (var (activity, x) in new[] { ("trap", 9f), ("jump", 14f) })

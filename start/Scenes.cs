@@ -11,7 +11,7 @@ public static partial class Scenes
     public static void RegisterAll()
     {
         Engine.RegisterScene("MainMenu", 0, MainMenu);
-        Engine.RegisterScene("1", 1, Level1);
+        for (int n = 1; n <= 10; n++) Engine.RegisterScene(n.ToString(), n, Level1);
         Engine.RegisterScene("Tutorial", 11, Tutorial);
         Engine.RegisterScene("Win", 12, Win);
         Engine.RegisterScene("EndGame", 13, EndGameScene);

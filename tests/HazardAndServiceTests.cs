@@ -344,10 +344,7 @@ public class HazardAndServiceTests
     {
         PlayLevel1();
         Assert.Equal("1", Sent("level_start")["level_name"]);
-        AnalyticsLevelProgression marker = null;
-        Engine.Build(() => marker = Add<AnalyticsLevelProgression>("Progress2", null, 80f, typeof(BoxCollider2D)));
-        marker.levelProgressionNumber = 2;
-        Touch(marker);
+        Assert.True(Engine.RunUntil(() => GameControler.Instance.analyticsCheckpoint == 2, 300));    // the level's second marker
         Die();
         Assert.Equal(2, Sent("level_fail")["level progression"]);
         Assert.Equal("1", Sent("level_fail")["level_name"]);
@@ -468,6 +465,9 @@ public class HazardAndServiceTests
         var m = surface.GetComponent<MeshRenderer>().material;
         Assert.Equal(new[] { 1f, 0.5f, 0.1f }, new[] { m.GetFloat("_WaveSizeX"), m.GetFloat("_WaveSpeed"), m.GetFloat("_Magnitude") });
         Assert.True(Within(grass.GetComponent<SpriteRenderer>().material.GetFloat("_WaveFrequency"), 0.3f, 0.5f));
+        MainMenuCameraController.Instance.PlayWindSound();                         // the menu camera's animation event
+        var wind = GameObject.Find("WindSound").GetComponent<AudioSource>();
+        Assert.True(wind.isPlaying && wind.clip && Within(wind.pitch, 0.8f, 1.2f));
         Assert.Empty(Engine.Exceptions);
     }
 

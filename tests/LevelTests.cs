@@ -381,6 +381,8 @@ public class LevelTests
         Assert.Equal("Tutorial", SceneManager.GetActiveScene().name);
         Assert.NotSame(tut, TutController.Instance);
         Assert.Equal(1f, Time.timeScale);
+        Assert.True(Engine.RunUntil(() => Time.timeScale == 0f, 600));   // the next hint shows the pad's jump button
+        Assert.Equal("xboxAction1", Object.FindObjectOfType<ShowKeyOnTutorialScreen>().transform.Find("PadKey").GetComponent<Image>().sprite.name);
         Assert.Empty(Engine.Exceptions);
     }
 

@@ -60,9 +60,10 @@ public class MenuTests
 
         var credits = GameObject.Find("Settings").transform.Find("Credits").GetComponent<Credits>();
         Assert.False(credits.gameObject.activeSelf);
-        credits.OpenCreditsButton();
+        Click("Settings/CreditsPanel/OpenCreditsButton");
         Assert.True(credits.gameObject.activeSelf);
-        credits.CloseCreditsButton();
+        Click("Settings/Credits/CloseCreditsButton");
+        Assert.False(credits.gameObject.activeSelf);
 
         Cancel();                                     // settings → main menu
         Assert.True(CamAnim.GetBool("MainMenu"));
@@ -109,6 +110,19 @@ public class MenuTests
         Engine.RunSeconds(2f);                        // after the intro the runner takes input
         Assert.True(NewController.Instance.enabled);
         Assert.True(PauseGame.Instance.pauseAllowed);
+
+        // Level 1 won (its finish, the Win screen's count-up, its menu button): level 2 opens and loads.
+        PlayerAbilities.Instance.transform.position = new Vector3(68.5f, 0.5f, 0f);
+        Assert.True(Engine.RunUntil(() => SceneManager.GetActiveScene().name == "Win", 400));
+        Object.FindObjectOfType<LeftMonsterWinScene>().StartWinController();
+        Assert.True(Engine.RunUntil(() => WinController.Instance.buttonsUI.All(b => b.interactable), 900));
+        Click("Canvas/MenuButton");
+        Assert.True(Engine.RunUntil(() => SceneManager.GetActiveScene().name == "MainMenu", 120));
+        Assert.True(Engine.RunUntil(() => LevelController.Instance.levelsInteractable, 300));    // back on the level map
+        Assert.True(LevelController.Instance.levels[1].unlocked);
+        LevelController.Instance.levels[1].GetComponent<Button>().onClick.Invoke();
+        Click("DifficultyPanel/EasyButton");
+        Assert.True(Engine.RunUntil(() => SceneManager.GetActiveScene().name == "2" && NewController.Instance.enabled, 300));
         Assert.Empty(Engine.Exceptions);
     }
 
@@ -237,9 +251,9 @@ public class MenuTests
 
         var rm = Object.FindObjectOfType<ResolutionManager>();
         Assert.Equal("1920 x 1080", rm.resolutionText.text);
-        rm.NextResolution();                                                    // already the last mode: kept
+        Click("Settings/NextResolutionButton");                                // already the last mode: kept
         Assert.Equal(1920, UnityEngine.Screen.width);
-        rm.PreviousResolution();
+        Click("Settings/PreviousResolutionButton");
         Assert.Equal((1600, 900, "1600 x 900"), (UnityEngine.Screen.width, UnityEngine.Screen.height, rm.resolutionText.text));
         var full = GameObject.Find("Settings/FullScreenToggle").GetComponent<Toggle>();
         full.isOn = true;
@@ -274,6 +288,11 @@ public class MenuTests
         Assert.Equal(LocalizationManager.Language.french, LocalizationManager.instance.language);
         Assert.Equal(FileValue("french.json", "text_run"), LocalizationManager.instance.GetLocalizedValue("text_run"));
         Assert.True(LocalizationManager.instance.toggleFrench.isOn);
+
+        GameControler.Instance.tutorial = false;
+        GameControler.Instance.SetLevelHard(1);                                    // the level's run text
+        Assert.True(Engine.RunUntil(() => NewController.Instance && NewController.Instance.enabled, 300));
+        Assert.Equal(FileValue("french.json", "text_run"), GameObject.Find("Canvas/Counters/StartRun").GetComponent<Text>().text);
         Assert.Empty(Engine.Exceptions);
     }
 

@@ -146,9 +146,24 @@ public class MultiplayerTests
         Assert.True(ghost.flying && ghost.transform.Find("Ghost").gameObject.activeSelf && !ghost.transform.Find("Skin").gameObject.activeSelf);
         Assert.Equal(16.5f, ghost.playerSpeedX);
 
-        // Key 5 throws a bomb along the aim: its blast pushes Target forward and up.
+        // Key 2's fast shot keeps its speed; key 3's homing shot steers into a computer runner.
+        Fire(player, KeyCode.Alpha2);
+        Engine.Run(2);
+        Assert.Equal(40f, Object.FindObjectOfType<FastProjectile>().GetComponent<Rigidbody2D>().velocity.magnitude, 3);
+        Fire(player, KeyCode.Alpha3);
+        var homing = Object.FindObjectOfType<HomingProjectile>();
+        Assert.True(Engine.RunUntil(() => !homing, 120));
+        Assert.Equal(fake1.hurtSpeed, fake1.playerSpeedX);                  // the nearest, up in its jump
+
+        // Key 5 throws a bomb along the aim: its blast pushes Target forward and up. Key 4 sets a bomb down, pushed up,
+        // whose blast pushes the player.
         Fire(player, KeyCode.Alpha5);
         Assert.True(Engine.RunUntil(() => target.rigidbody2d.velocity == new Vector2(25f, 25f), 60));
+        Fire(player, KeyCode.Alpha4);
+        var bomb = GameObject.Find("Bomb(Clone)").transform;
+        float y = bomb.position.y;
+        Assert.True(Engine.RunUntil(() => PlayerAbilities.Instance.rigidbody2d.velocity == new Vector2(25f, 25f), 30));
+        Assert.True(bomb.position.y > y);
         Assert.Empty(Engine.Exceptions);
     }
 

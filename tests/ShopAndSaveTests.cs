@@ -121,7 +121,6 @@ public class ShopAndSaveTests
     public void EndingsShowOnce()
     {
         TestGame.Start();
-        Engine.RegisterScene("10", 10, Scenes.Level1);
         Save.goldBeans = 42;
         foreach (var expected in new[] { "EndGame", "GameCompleted", "Win" })
         {
@@ -251,6 +250,7 @@ public class ShopAndSaveTests
         Assert.True(blue.unlocked && Save.LoadDoodler("DoodlerBlue"));
         Assert.Equal((10, "DoodlerBlue"), (Save.greenBeans, PlayerPrefs.GetString("CurrentSkin")));
         Assert.False(Miniature(1).transform.GetChild(0).gameObject.activeSelf);    // the price is gone
+        Assert.Equal("10", Txt("DoodlersRoom/Miniature2/Price/Text"));              // a gold-only character's tag: its gold beans
 
         var voice = new AudioClip { name = "blue" };
         LoadSkin.Instance.bodies[1].GetComponent<PlayerSkinSounds>().happyClip = voice;

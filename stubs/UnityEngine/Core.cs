@@ -816,7 +816,12 @@ namespace UnityEngine.SceneManagement
         public static void LoadScene(string sceneName) { Engine.RequestLoad(sceneName, -1); }
         public static void LoadScene(int sceneBuildIndex) { Engine.RequestLoad(null, sceneBuildIndex); }
         public static AsyncOperation LoadSceneAsync(string sceneName) { return Engine.RequestLoad(sceneName, -1); }
-        internal static void RaiseLoaded(Scene scene) { if (sceneLoaded != null) sceneLoaded(scene, LoadSceneMode.Single); }
+        // A handler's exception is logged as a script error, as Unity does; the handlers after it don't run.
+        internal static void RaiseLoaded(Scene scene)
+        {
+            try { if (sceneLoaded != null) sceneLoaded(scene, LoadSceneMode.Single); }
+            catch (Exception e) { Engine.Report(e); }
+        }
         internal static void ClearLoaded() { sceneLoaded = null; }
     }
 }
