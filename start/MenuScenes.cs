@@ -49,7 +49,7 @@ public static partial class Scenes
         var skins = new[] { "Doodler", "DoodlerBlue", "DoodlerGold", "DoodlerFull" }.Select(SkinPrefab).ToArray();
         var lm = Persistent(skins);
         var es = SceneBasics();
-        foreach (var p in new[] { "Canvas/Indicators/GreenBeans/Text", "Canvas/Indicators/Lifes/Text", "Canvas/Points/GreenBeans/Text",
+        foreach (var p in new[] { "Canvas/Indicators/GreenBeans/Text", "Canvas/Indicators/Lifes/Text", "Canvas/Indicators/Matches/Text", "Canvas/Points/GreenBeans/Text",
             "Canvas/Points/GoldBeans/Text", "CanvasOnScreen/Points/GreenBeanText", "CanvasOnScreen/Points/GoldBeanText",
             "CanvasOnScreen/Points/MatchText", "CanvasOnScreen/Points/GoldBeanMaxText" }) Path(p, typeof(Text));
         Path("Canvas/Indicators", typeof(Animator)); Path("Canvas/Counters/CheckpointCounter"); Path("Canvas/Counters/StartRun");

@@ -203,6 +203,8 @@ public class LevelTests
         Assert.Equal("3", Text("Canvas/Indicators/GreenBeans/Text"));
         Assert.Equal(placedMatches, Saver.Instance.matches);             // every match the level placed
         Assert.Equal(placedMatches.ToString(), Text("Canvas/Indicators/Matches/Text"));
+        InGameGUI.Instance.UpdateMatchesText(7);                         // the HUD front writes the same counter
+        Assert.Equal("7", Text("Canvas/Indicators/Matches/Text"));
         Assert.Empty(Engine.Exceptions);
     }
 

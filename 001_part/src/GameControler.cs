@@ -338,10 +338,9 @@ public class GameControler : MonoBehaviour
         int matchesSpawned = 0;
 
         //zmniejszenie szansy na wegenerowanie zapalek dla pojedynczej zapalki
+        spawnMatchChance = spawnMatchChanceDefault;
         if (Saver.Instance.matches >10)
         {
-            // spawnMatchChance is never restored to the default, so once halved it stays halved
-            // for later levels.
             spawnMatchChance = spawnMatchChanceDefault / 2;
         }
 
@@ -365,10 +364,10 @@ public class GameControler : MonoBehaviour
                     }
                 }
             }
-            else
+            else if (replecable)
             {
-                // Once the cap is passed, the loop stops and the remaining matches stay active.
-                return;
+                // Once the cap is passed, the remaining replaceable matches are hidden.
+                match.SetActive(false);
             }
         }
         Debug.Log("maksymalna ilosc zapalek: " + matchesMaxAmountInLevel + " ,a wylosowalo: " + matchesSpawned);

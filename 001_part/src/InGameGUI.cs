@@ -63,6 +63,7 @@ public class InGameGUI : MonoBehaviour {
 			points = GameObject.Find ("Canvas/Points");
 			indicators = GameObject.Find ("Canvas/Indicators");
 			greenBeansText = GameObject.Find ("Canvas/Indicators/GreenBeans/Text").GetComponent<Text> ();
+			matchesText = GameObject.Find ("Canvas/Indicators/Matches/Text").GetComponent<Text> ();
 			greenBeansRoot = GameObject.Find ("Canvas/Indicators/GreenBeans");
 			heartGameObject = GameObject.Find ("Canvas/Indicators/Lifes");
 			heartText = GameObject.Find ("Canvas/Indicators/Lifes/Text").GetComponent<Text> ();

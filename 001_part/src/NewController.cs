@@ -207,10 +207,10 @@ public class NewController : MonoBehaviour
 	                BoostersController.Instance.UsePowerDash();
 	            }
 	
-		        // Left stick slow: fires on the frame the stick rises back past -0.5 from below,
-		        // that is when it is released from the left.
+		        // Left stick slow: fires on the frame the stick crosses -0.5 downward, that is when it
+		        // is pushed to the left.
 		        if ((Input.GetKeyDown (slowEnemyKey) || pad.GetControl(slowEnemyPad).WasPressed 
-		            || (pad.LeftStickX.LastValue < -0.5f && pad.LeftStickX.Value > -0.5f)))
+		            || (pad.LeftStickX.LastValue > -0.5f && pad.LeftStickX.Value < -0.5f)))
 		        {
 	
 		            BoostersController.Instance.UseSlowEnemy ();

@@ -75,8 +75,10 @@ public class PauseGame : MonoBehaviour
         InGameGUI.Instance.IndicatorsAnimation(true);
         gamePaused = false;
         Time.timeScale = 1f;
-        // Unlike the tutorial resume, this does not check that Music exists.
-        Music.Instance.StartCoroutine("VolumeUp");
+        if (Music.Instance != null)
+        {
+            Music.Instance.StartCoroutine("VolumeUp");
+        }
     }
 
     /// <summary>

@@ -187,13 +187,13 @@ public class TutController : MonoBehaviour
     void SetupPad()
     {
         pad = InputHandler.Instance.pad;
-        // A missing preference reads as 0, which takes the non-1 branch: face buttons rather than
-        // the d-pad.
-        padProfileNumber = PlayerPrefs.GetInt("padProfileNumber");
-        padType = InputHandler.Instance.padType;
 
         if (!test)
         {
+            // A missing preference reads as 0, which takes the non-1 branch: face buttons rather
+            // than the d-pad.
+            padProfileNumber = PlayerPrefs.GetInt("padProfileNumber");
+            padType = InputHandler.Instance.padType;
             jumpPad = ControlManagerPadKeys.Instance.jumpPad;
             fartyJumpPad = ControlManagerPadKeys.Instance.fartyJumpPad;
             fartyDashPad = ControlManagerPadKeys.Instance.fartyDashPad;
@@ -320,6 +320,7 @@ public class TutController : MonoBehaviour
             {
                 HideScreen();
                 Resume();
+                PauseGame.Instance.pauseAllowed = true;
                 switch (currentScreen.name)
                 {
                     case "_matches":
@@ -344,7 +345,7 @@ public class TutController : MonoBehaviour
     public void EnterTrigger(string screenName)
     {
         // Blocks the normal pause menu while a hint is up; it is allowed again when the screen is
-        // closed with its key.
+        // closed, or at once for a trigger that shows no screen.
         PauseGame.Instance.pauseAllowed = false;
         switch (screenName)
         {
@@ -364,6 +365,7 @@ public class TutController : MonoBehaviour
                 TurnOffEverything();
                 playerController.enabled = false;
                 boosterController.tutorial = true;
+                PauseGame.Instance.pauseAllowed = true;
                 break;
             case "fartDash":
                 //turn on boosters
@@ -377,7 +379,7 @@ public class TutController : MonoBehaviour
                 Enemy.Instance.gameObject.transform.position = new Vector3(PlayerAbilities.Instance.transform.position.x - 15, Enemy.Instance.gameObject.transform.position.y);
                 //speed up enemy
                 Enemy.Instance.defaultEnemySpeed += 11;
-
+                PauseGame.Instance.pauseAllowed = true;
                 break;
             case "stopEnemy":
                 // No pause here; the screen opens once the enemy catches up, and ShowScreen pauses
