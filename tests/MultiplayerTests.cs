@@ -103,6 +103,20 @@ public class MultiplayerTests
         Input.Press(KeyCode.R);
         Engine.Run(1);
         Assert.DoesNotContain(NetworkServer.Spawned, o => o.GetComponent<Projectile_net>());
+
+        // A coin picked up flies off and counts, a match counts as a multiplayer match; an instant-kill babel kills the runner.
+        GameObject coin = null;
+        Engine.Build(() => coin = Scenes.Obj("Coin", null, typeof(Animation), typeof(SpriteRenderer), typeof(AudioSource), typeof(AudioSource), typeof(CoinSound)));
+        (coin.tag, coin.GetComponent<CoinSound>().addCoinSound, coin.GetComponent<CoinSound>().pickupSound) = ("BoxBonus", new[] { new AudioClip() }, new[] { new AudioClip() });
+        local.CollectBonus("Coin", coin);
+        Engine.RunSeconds(1.1f);
+        Assert.Equal((false, true, "1"), (coin.activeSelf, local.gameObject.activeSelf, GameObject.Find("Canvas/BonusPanel/BoxBonus").GetComponent<Text>().text));
+        Object.FindObjectOfType<ScoreCollector_net>().AddMatch();
+        Assert.Equal((1, "1"), (Saver.Instance.matchesMultiplayer, counter.text));
+        var babel = GameObject.Find("Babel0").GetComponent<BabelScript>();
+        babel.instantKill = true;
+        babel.SendMessage("OnTriggerEnter2D", local.GetComponent<Collider2D>());
+        Assert.True(local.dead);
         Assert.Empty(Engine.Exceptions);
     }
 

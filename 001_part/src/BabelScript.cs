@@ -21,7 +21,14 @@ public class BabelScript: MonoBehaviour {
             collider2d.enabled = false;
             anim.SetTrigger("Hit");
             if(instantKill) {
-                PlayerAbilities.Instance.Kill(true);
+                if (MultiplayerController.Instance == null)
+                {
+                    PlayerAbilities.Instance.Kill(true);
+                }
+                else
+                {
+                    other.GetComponent<PlayerAbilities_net>().Kill(true);
+                }
             } else {
                 // With no MultiplayerController the single-player singleton takes the hit;
                 // otherwise the entering collider must carry PlayerAbilities_net.

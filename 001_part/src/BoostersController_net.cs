@@ -166,7 +166,7 @@ public class BoostersController_net : MonoBehaviour {
 		matchesAmount += 1;
 		DisplayOnButton (matchesCounter, matchesAmount);
 		if (Saver.Instance) {
-			Saver.Instance.matches = matchesAmount;
+			Saver.Instance.matchesMultiplayer = matchesAmount;
 		}
 	}
 
@@ -176,7 +176,6 @@ public class BoostersController_net : MonoBehaviour {
 		playerSound.PlaySound ("fart");
 		StartCoroutine (FartCloud (player.transform));
 
-		fartActivated.SetActive (false);
 		fartButton.GetComponent<Button> ().interactable = false;
 
 		yield return new WaitForSeconds (1f);
@@ -203,10 +202,12 @@ public class BoostersController_net : MonoBehaviour {
 				}
 				Enemy_net.Instance.stunned = false;
 				Enemy_net.Instance.anim.SetBool ("Stunned", false);
-				yield break;
+				break;
 			}
 			yield return null;
 		}
+		// The panel with the countdown hides once the stun ends or the shark was never close.
+		fartActivated.SetActive (false);
 	}
 
 	public IEnumerator PowerJump () {

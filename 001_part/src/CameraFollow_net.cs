@@ -94,7 +94,7 @@ public class CameraFollow_net : MonoBehaviour {
 			focusPosition.y = Mathf.SmoothDamp (transform.position.y, focusPosition.y, ref smoothVelocityY, verticalSmoothTime);
 			// Target x is the player x plus lookAheadDstX, so a positive look-ahead keeps the
 			// player left of centre.
-			focusPosition.x = Mathf.SmoothDamp (transform.position.x, player.transform.position.x + currentLookAheadX, ref smoothVelocityX, verticalSmoothTime);
+			focusPosition.x = Mathf.SmoothDamp (transform.position.x, player.transform.position.x + currentLookAheadX, ref smoothVelocityX, horizontalSmoothTime);
 
 			transform.position = (Vector3)focusPosition + Vector3.forward * positionZ;
 		}
@@ -108,7 +108,7 @@ public class CameraFollow_net : MonoBehaviour {
 		currentLookAheadX = lookAheadDstX;
 
 		focusPosition.y = Mathf.SmoothDamp (transform.position.y, focusPosition.y, ref smoothVelocityY, verticalSmoothTime);
-		focusPosition.x = Mathf.SmoothDamp (transform.position.x, player.transform.position.x + currentLookAheadX, ref smoothVelocityX, verticalSmoothTime);
+		focusPosition.x = Mathf.SmoothDamp (transform.position.x, player.transform.position.x + currentLookAheadX, ref smoothVelocityX, horizontalSmoothTime);
 		transform.position = (Vector3)focusPosition + Vector3.forward * positionZ;
 	}
 

@@ -258,8 +258,11 @@ public class PlayerAbilities_net : NetworkBehaviour {
 
         if (ray || ray2)
         {
-            // The angle is taken from the left ray only, even when only the right ray hit; then
-            // ray.normal is zero and the angle comes out 0.
+            // The left ray is used, or the right one when only it hit.
+            if (!ray)
+            {
+                ray = ray2;
+            }
             groundAngle = Mathf.Abs(Mathf.Atan2(ray.normal.x, ray.normal.y) * Mathf.Rad2Deg);
             distanceToGround = ray.distance - 0.5f;
 
@@ -732,7 +735,7 @@ public class PlayerAbilities_net : NetworkBehaviour {
     }
 
     //fcja obslugi zdobywania bonusow
-    public void CollectBonus(string whatIsIt)
+    public void CollectBonus(string whatIsIt, GameObject bonus)
     {
 
         anim.SetTrigger("bonus");
@@ -749,7 +752,7 @@ public class PlayerAbilities_net : NetworkBehaviour {
                 scoreCollector.AddMatch();
                 break;
         }
-        StartCoroutine(scoreCollector.CollectBonus(gameObject));
+        StartCoroutine(scoreCollector.CollectBonus(bonus));
     }
 
     public void Kill(bool moveAfterDeath)

@@ -22,6 +22,8 @@ public class PlayerManager_net : MonoBehaviour
             float minDistance = 0;
             float maxDistance = 0;
             float distance;
+            lastPlayer = null;
+            firstPlayer = null;
             foreach (KeyValuePair<string, PlayerAbilities_net> _player in players)
             {
                 distance = _player.Value.gameObject.transform.position.x - Enemy_net.Instance.transform.position.x;
@@ -45,8 +47,6 @@ public class PlayerManager_net : MonoBehaviour
                 }
             }
         } else {
-            // Results stay from earlier frames when all runners are dead, and are cleared only
-            // when none are registered.
             lastPlayer = null;
             firstPlayer = null;
         }

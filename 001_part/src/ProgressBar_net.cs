@@ -150,7 +150,7 @@ public class ProgressBar_net : NetworkBehaviour {
         if (player)
         {
             // Once progress goes past 1 it is no longer recalculated here, so the bar stays at its
-            // last scale.
+            // last scale and the label shows 100%.
             if (progress <= 1)
             {
                 // get player potion on a path (x)
@@ -170,8 +170,7 @@ public class ProgressBar_net : NetworkBehaviour {
             }
             else
             {
-                // Past the finish the label is reset to 0% while the bar keeps its last scale.
-                percentageText.text = 0 + "%";
+                percentageText.text = 100 + "%";
             }
         }
 

@@ -34,10 +34,6 @@ public class ScoreCollector_net : MonoBehaviour
     private GameObject[] coins;
     private Transform collectCoinsPoint;
     private Transform collectStarsPoint;
-    
-    // Velocity at Animation time. ref parameter
-    private float VelocityX;
-	private float VelocityY;
 
     void Awake()
     {
@@ -183,8 +179,7 @@ public class ScoreCollector_net : MonoBehaviour
     void MatchesPlacement()
     {
         coins = GameObject.FindGameObjectsWithTag("BoxBonus");
-        // Limit is 10% rounded down, 25 coins gives 2; the check is strictly greater, so up to
-        // limit + 1 matches can be placed.
+        // Limit is 10% rounded down, 25 coins gives 2.
         int matches_placed_limit = (int)(coins.Length * 0.1f);
 
 
@@ -195,9 +190,8 @@ public class ScoreCollector_net : MonoBehaviour
 
 
             bool replecableCoin = coin.GetComponent<ReplaceMatch>().replecable;
-            // The first coin that is not replaceable, or any coin after the limit is passed, stops
-            // the whole scan, so later coins are never considered.
-            if (!(matches_placed > matches_placed_limit) && replecableCoin == true)
+            // Coins that are not replaceable are skipped; reaching the limit stops the scan.
+            if (!(matches_placed >= matches_placed_limit) && replecableCoin == true)
             {
                 int drawnNumber = Random.Range(0, 100);
                 if (drawnNumber < spawnMatchChance)
@@ -206,7 +200,7 @@ public class ScoreCollector_net : MonoBehaviour
                     matches_placed++;
                 }
             }
-            else
+            else if (matches_placed >= matches_placed_limit)
                 return;
         }
     }
@@ -242,9 +236,10 @@ public class ScoreCollector_net : MonoBehaviour
 		bonus.GetComponentInChildren<Animation>().enabled = false;
 		// The motion runs for a fixed second of game time whether or not the target is reached.
 		float timer = 0;
+		// Velocity at Animation time, kept per bonus. ref parameter
+		float VelocityX = 0;
+		float VelocityY = 0;
 		while (timer < 1) {
-			// The velocities are fields, so bonuses animating at the same time share and disturb
-			// each other's smoothing.
 			float newPositionX = Mathf.SmoothDamp (bonus.transform.position.x, target.transform.position.x, ref VelocityX, smoothTime);
 			float newPositionY = Mathf.SmoothDamp (bonus.transform.position.y, target.transform.position.y, ref VelocityY, smoothTime);
 			bonus.transform.position = new Vector3 (newPositionX, newPositionY, bonus.transform.position.z);
