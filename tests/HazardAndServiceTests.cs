@@ -96,8 +96,11 @@ public class HazardAndServiceTests
         FallingSopel sopel = null;
         NewSpikerHurt spikes = null;
         TNT tnt = null;
+        Rigidbody2D caravan = null;
         Engine.Build(() =>
         {
+            caravan = Add<Rigidbody2D>("Caravan", null, 200f, typeof(Animator), typeof(Caravan_second));
+            caravan.velocity = new Vector2(20f, 0f);    // its old speed
             prop = Make("Prop", null, 45f);
             propTrigger = Add<ActivateObjectsTrigger>("PropTrigger", null, 40f);
             propTrigger.objetsToTurnOn = prop;
@@ -142,6 +145,7 @@ public class HazardAndServiceTests
         Assert.True(x < 40f && Vector2.Distance(new Vector2(100f, 100f), runner.transform.position) < 10f);
         Assert.True(runner.rigidbody2d.bodyType == RigidbodyType2D.Static && !runner.body.activeSelf);
         Assert.True(InputHandler.Instance.loose);
+        Assert.Equal(0f, caravan.velocity.x);    // a caravan too far ahead waits for the runner
         Assert.Empty(Engine.Exceptions);
     }
 

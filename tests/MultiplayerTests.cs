@@ -145,6 +145,7 @@ public class MultiplayerTests
         Assert.True(Engine.RunUntil(() => fake1.jumped && fake1.rigidbody2d.velocity.y == fake1.jumpHeight, 120));
         Assert.True(ghost.flying && ghost.transform.Find("Ghost").gameObject.activeSelf && !ghost.transform.Find("Skin").gameObject.activeSelf);
         Assert.Equal(16.5f, ghost.playerSpeedX);
+        Assert.Equal(0f, ghost.rigidbody2d.velocity.y);    // it does not climb on its own
 
         // Key 2's fast shot keeps its speed; key 3's homing shot steers into a computer runner.
         Fire(player, KeyCode.Alpha2);
@@ -183,8 +184,12 @@ public class MultiplayerTests
         TestGame.Start();
         GameControler.Instance.tutorial = false;
         Engine.LoadScene("Practice");
+        var swimmer = GameObject.Find("Fake2").GetComponent<FakePlayerAbilities>();
+        swimmer.swimming = true;    // a runner that starts in water
         Engine.Run(1);
-        var explosion = GameObject.Find("Player").GetComponent<MultiplayerFakeAbilities>().rangeBomb.GetComponent<RangeBomb>().explosion;
+        Assert.Equal(swimmer.swimGravity, swimmer.rigidbody2d.gravityScale);
+        var rangeBomb = GameObject.Find("Player").GetComponent<MultiplayerFakeAbilities>().rangeBomb;
+        var explosion = rangeBomb.GetComponent<RangeBomb>().explosion;
         var at = new Vector3(40f, 0.5f);
         var cases = new[] { ("Fake1", -2f, new Vector2(-37.5f, 25f)), ("Fake2", 2f, new Vector2(25f, 25f)),
                             ("Target", -4.5f, new Vector2(-18.75f, 12.5f)), ("Ghost", 4.5f, new Vector2(25f / 1.3f, 12.5f)) };
@@ -193,6 +198,16 @@ public class MultiplayerTests
         Engine.Run(2);
         foreach (var (name, _, push) in cases)
             Assert.Equal(push, GameObject.Find(name).GetComponent<Rigidbody2D>().velocity);
+
+        // Slowed for the whole second even at 240 frames a second; a bomb lying on the ground by a runner explodes once.
+        var target = GameObject.Find("Target").GetComponent<FakePlayerAbilities>();
+        Engine.RunSeconds(0.5f, 1f / 240f);
+        Assert.Equal(target.hurtSpeed, target.playerSpeedX);
+        (target.transform.position, target.rigidbody2d.velocity) = (at + new Vector3(10f, 0f), Vector2.zero);
+        var bomb = Object.Instantiate(rangeBomb, target.transform.position + Vector3.down * 0.4f, Quaternion.identity).GetComponent<RangeBomb>();
+        bomb.throwingPlayer = GameObject.Find("Player").transform;
+        Assert.True(Engine.RunUntil(() => !bomb, 30));
+        Assert.Equal(2, Object.FindObjectsOfType<BombExplosion>().Length);
         Assert.Empty(Engine.Exceptions);
     }
 }

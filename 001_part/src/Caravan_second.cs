@@ -35,8 +35,9 @@ public class Caravan_second : MonoBehaviour
         }
         anim.SetFloat("wheelSpeed", caravanaSpeed / 10);//animate wheels depending on the caravana speed
 
-        // Skipped while paused, so velocity is not rewritten at timeScale 0.
-        if (moving && Time.timeScale != 0)
+        // Also runs while waiting for the player, so the caravan stops at speed 0. Skipped while
+        // paused, so velocity is not rewritten at timeScale 0.
+        if (Time.timeScale != 0)
         {
             Move();
         }

@@ -137,6 +137,8 @@ public class FakePlayerAbilities : MonoBehaviour
 
         if (swimming)
         {
+            // Cleared first, so Underwater's guard lets the swim setup run.
+            swimming = false;
             Underwater(true);
 
             anim.SetBool("running", false);
@@ -245,8 +247,11 @@ public class FakePlayerAbilities : MonoBehaviour
 
         if (hits || hits2)
         {
-            // The angle and distance always come from the left ray. When only the right ray hits,
-            // the left hit is empty and both values come out as zero.
+            // The angle and distance come from the left ray, or from the right one when only it
+            // hits.
+            if (!hits)
+                hits = hits2;
+
             groundAngle = Mathf.Abs(Mathf.Atan2(hits.normal.x, hits.normal.y) * Mathf.Rad2Deg);
             distanceToGround = hits.distance - 0.5f;
 
@@ -606,9 +611,9 @@ public class FakePlayerAbilities : MonoBehaviour
 
         if (GroundCheck())
         {
-            // The push is held for about 0.1 s, counted in fixed steps while yielding per frame.
+            // The push is held for about 0.1 s, counted in frame time while yielding per frame.
             // On the ground the runner is pushed back; in the air it is pushed forward and higher.
-            for (float i = 0f; i < .1f; i += Time.fixedDeltaTime)
+            for (float i = 0f; i < .1f; i += Time.deltaTime)
             {
                 rigidbody2d.velocity = new Vector2(hurtPushX, hurtPushY);
 
@@ -617,7 +622,7 @@ public class FakePlayerAbilities : MonoBehaviour
         }
         else
         {
-            for (float i = 0f; i < .1f; i += Time.fixedDeltaTime)
+            for (float i = 0f; i < .1f; i += Time.deltaTime)
             {
                 rigidbody2d.velocity = new Vector2(hurtPushX / -4, hurtPushY * 2);
 
@@ -651,7 +656,7 @@ public class FakePlayerAbilities : MonoBehaviour
             if (hurtCounter >= 3)
                 Kill(true);
 
-            for (float i = 0f; i < .1f; i += Time.fixedDeltaTime)
+            for (float i = 0f; i < .1f; i += Time.deltaTime)
             {
                 rigidbody2d.velocity = new Vector2(pushForceX, pushForceY);
 
@@ -679,7 +684,7 @@ public class FakePlayerAbilities : MonoBehaviour
     {
         // With the defaults and a multiplier of 2 this lasts about 2 seconds. The hurt flags are
         // re-set every frame in case another path cleared them.
-        for (float i = 0f; i <= hurtTime * hurtMultiplier; i += Time.fixedDeltaTime)
+        for (float i = 0f; i <= hurtTime * hurtMultiplier; i += Time.deltaTime)
         {
             anim.SetBool("hurt", true);
             anim.SetBool("sad", true);
@@ -688,8 +693,9 @@ public class FakePlayerAbilities : MonoBehaviour
         }
 
 
-        // Undoes the Static body type and hidden body set by Trap.
-        rigidbody2d.bodyType = RigidbodyType2D.Dynamic;
+        // Undoes the Static body type and hidden body set by Trap, but not a death's freeze.
+        if (!dead)
+            rigidbody2d.bodyType = RigidbodyType2D.Dynamic;
 
         body.SetActive(true);
 
@@ -788,8 +794,7 @@ public class FakePlayerAbilities : MonoBehaviour
         }
 
 
-        // Caps the fall speed in flight. Because the default is positive 17, this also lifts any
-        // slower or downward motion up to 17.
+        // Caps downward speed in flight at maxFlyVelocityYDesc.
         if (rigidbody2d.velocity.y < maxFlyVelocityYDesc)
         {
             rigidbody2d.velocity = new Vector2(rigidbody2d.velocity.x, maxFlyVelocityYDesc);
@@ -798,8 +803,8 @@ public class FakePlayerAbilities : MonoBehaviour
 
     public IEnumerator GhostJump()
     {
-        // Ramps up from 0 to maxFlyVelocityYAsc while Space is held. The animator flag set here is
-        // never cleared in this method.
+        // Ramps up from 0 to maxFlyVelocityYAsc while Space is held; the animator flag is cleared
+        // on release.
         float swimmingMultiplier = 0;
 
         float flyVelocityYAsc = 0.1f;
@@ -824,6 +829,7 @@ public class FakePlayerAbilities : MonoBehaviour
             yield return null;
         }
 
+        anim.SetBool("swimJump", false);
 
         yield return null;
     }

@@ -81,7 +81,7 @@ public class Projectile : MonoBehaviour
 
             anim.SetBool("StickToPlayer", true);
 
-            rbody.isKinematic = false;
+            rbody.isKinematic = true;
 
 
             StartCoroutine(WaitAndDestroy());
