@@ -46,9 +46,18 @@ public class MenuTests
         Arrive(Cam.ScreenMainMenu);
         Assert.Equal((Screen.main, Screen.singlePlayer), (Which.currentScreen, Which.previousScreen));
 
+        var form = GuiNavigationManager.Instance.firstSelectedSettings = GameObject.Find("Settings/FormToggle");
         Click("CanvasOnScreen/MainButtons/SettingsButton");
         Assert.True(CamAnim.GetBool("Settings"));
         Arrive(Cam.ScreenSettings);
+        Input.SetAxis("Mouse X", 3f);                 // the mouse opens the credits; back on settings the pad selects its first item
+        Engine.Frame();
+        Cam.ScreenSettingsCredits();
+        Engine.Frame();
+        Input.SetAxis("Mouse X", 0f);
+        Cam.ScreenSettings();
+        TestGame.Tap(KeyCode.DownArrow);
+        Assert.Equal(form, GuiNavigationManager.Instance.mainMenuEvents.currentSelectedGameObject);
         var audio = GameObject.Find("Settings/AudioPanel").GetComponent<PanelAnimationController>();
         audio.PanelDown();
         Cam.ScreenSettingsAudio();
@@ -96,6 +105,12 @@ public class MenuTests
 
         Click("CanvasOnScreen/MainButtons/NewGameButton");
         Arrive(Cam.ScreenSinglePlayer);
+        var padNav = Scenes.Obj("PadNavigation", null, typeof(LevelsPadAndKeyboardNavigation)).GetComponent<LevelsPadAndKeyboardNavigation>();
+        padNav.cam = Scenes.Obj("PadCamera").transform;
+        padNav.FocusOnOtherButtons();                 // the pad on the bottom buttons, then on level 5: the camera follows it
+        padNav.SelectLevel(levels[4].gameObject);
+        Engine.RunSeconds(3f);
+        Assert.Equal(levels[4].transform.position.x, padNav.cam.position.x, 0);
         levels[0].GetComponent<Button>().onClick.Invoke();
         Assert.Equal(Screen.difficulty, Which.currentScreen);
         Assert.True(LevelController.Instance.anim.GetBool("Up"));
@@ -356,6 +371,7 @@ public class MenuTests
         InputManager.AttachDevice(pad);
         Engine.Frame();
         Assert.Equal(InputHandler.InputType.pad, InputHandler.Instance.inputType);
+        Assert.Single(InputNotification.Instance.GetComponent<Animator>().TriggersSet, "DownPad");    // the menu's handler is gone
         Assert.True(PauseGame.Instance.gamePaused);
         Assert.Equal(0f, Time.timeScale);
         PauseGame.Instance.ResumeGame();

@@ -251,6 +251,8 @@ public class ShopAndSaveTests
         Assert.Equal((10, "DoodlerBlue"), (Save.greenBeans, PlayerPrefs.GetString("CurrentSkin")));
         Assert.False(Miniature(1).transform.GetChild(0).gameObject.activeSelf);    // the price is gone
         Assert.Equal("10", Txt("DoodlersRoom/Miniature2/Price/Text"));              // a gold-only character's tag: its gold beans
+        Cursor.visible = true;
+        Miniature(3).SendMessage("OnMouseOver");                                    // hovering a character outside the demo
 
         var voice = new AudioClip { name = "blue" };
         LoadSkin.Instance.bodies[1].GetComponent<PlayerSkinSounds>().happyClip = voice;

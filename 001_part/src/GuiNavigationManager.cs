@@ -310,8 +310,9 @@ public class GuiNavigationManager : MonoBehaviour {
 
                 break;
             case WhichScreen.ScreenName.settingsCredits:
-                //set current screen
-                firstSelectedSettings = mainMenuEvents.currentSelectedGameObject;
+                //set current screen; with the mouse nothing is selected, so the last first item stays
+                if (mainMenuEvents.currentSelectedGameObject != null)
+                    firstSelectedSettings = mainMenuEvents.currentSelectedGameObject;
                 currentSelected = firstSelectedSettingsCredits;
                 mainMenuEvents.SetSelectedGameObject(currentSelected);
                 //change navigation

@@ -92,10 +92,9 @@ public class InputHandler: MonoBehaviour {
 	void Start(){
 
 
-		// Handlers are added as lambdas and never removed, so they keep referencing this object
-		// after it is destroyed.
-		InputManager.OnDeviceAttached += inputDevice => PadAttached(inputDevice);
-		InputManager.OnDeviceDetached += inputDevice => PadDetached(inputDevice);
+		// Handlers are removed in OnDestroy, so a destroyed handler is not called again.
+		InputManager.OnDeviceAttached += PadAttached;
+		InputManager.OnDeviceDetached += PadDetached;
 
 		// Runs once at start to set the initial input type; onStart makes this first call skip the
 		// on-screen notice.
@@ -108,6 +107,11 @@ public class InputHandler: MonoBehaviour {
 		if (inMenu) {
 			ControlManager.Instance.Setup ();
 		}
+	}
+	
+	void OnDestroy(){
+		InputManager.OnDeviceAttached -= PadAttached;
+		InputManager.OnDeviceDetached -= PadDetached;
 	}
 	
 	void Update(){

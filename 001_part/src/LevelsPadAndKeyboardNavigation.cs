@@ -70,8 +70,7 @@ public class LevelsPadAndKeyboardNavigation : MonoBehaviour {
 
 	void FocusCamera(){
 
-		// Once FocusOnOtherButtons is called nothing clears the flag, so the camera stops
-		// following.
+		// While the bottom buttons have focus the camera stays; SelectLevel clears the flag.
 		if (focusOnBottomButtons == false) {
 			CheckIfUpperOrLoverLevel ();
 
@@ -95,6 +94,7 @@ public class LevelsPadAndKeyboardNavigation : MonoBehaviour {
 
 	public void SelectLevel(GameObject level){
 		selectedLevel = level;
+		focusOnBottomButtons = false;
 		print (selectedLevel);
 	}
 

@@ -58,7 +58,7 @@ public class MiniatureController : MonoBehaviour
     private void OnMouseOver()
     {
         // anim is set only for demo doodlers, so this runs only for them.
-        if (Cursor.visible)
+        if (Cursor.visible && anim != null)
         {
             anim.SetTrigger("Normal");
         }

@@ -345,7 +345,8 @@ public class Perk : MonoBehaviour, ISelectHandler, IDeselectHandler
 
         // Ends when y is within 0.001 of the target; x is not checked, so the move also ends once
         // y has arrived. The timer adds fixedDeltaTime per rendered frame, so it caps the frame
-        // count rather than time: with 0.02 it stops after 50 frames.
+        // count rather than time: with 0.02 it stops after 50 frames. Either way the perk then
+        // snaps onto the target.
         while(timer < 1 && Mathf.Abs(this.transform.position.y - slotPosition.y) > 0.001f)
         {
             // perkX and perkY keep the SmoothDamp velocity between calls and between moves, so a
@@ -358,6 +359,7 @@ public class Perk : MonoBehaviour, ISelectHandler, IDeselectHandler
             timer += Time.fixedDeltaTime;
             yield return null;
         }
+        this.transform.position = slotPosition;
 
         PlaySound(applyClip);
         button.interactable = true;

@@ -183,6 +183,7 @@ public class PointsAndStarsCotroller : MonoBehaviour
 
         Saver.Instance.SavePoints();
         goldBeans++;//to tylko do sklepu, bo go nie zaladuje load points, by uniknac info "otwierasz dodatkowy lvl za x zielonych fasolek" (lub "karadki") jak kupujesz jakis towar
+        ShowPoints();
 
         LevelController.Instance.CheckIfLevelsUnlocked();
         DoodlersController.Instance.CheckIfDoodlersUnlocked();

@@ -18,7 +18,7 @@ public class SoundSliderController : MonoBehaviour {
 
 	public void ChangeVolume(float volume){
 
-		// Slider changes go to the effects volume, not the listener.
+		// Slider changes go to the effects volume, which is the listener volume.
 		Music.Instance.ChangeEffectsVolume (volume);
 	}
 }

@@ -131,9 +131,9 @@ public class UpgradesNavigation : MonoBehaviour
 				continue;
 			if (i - 1 >= 0) {
 				if (allPerks [i - 1].assigned) {
-					// Looks back at most three places, so with perks 0..2 assigned, perk 3 gets no
-					// left link.
-					for (int m = 2; m <= 3; m++) {
+					// Looks back down to index 0, so with perks 0..2 assigned, perk 3's left link
+					// is cleared.
+					for (int m = 2; m <= i + 1; m++) {
 						if (i - m >= 0) {
 							if (!allPerks [i - m].assigned) {
 								ChangeNavigation (perksButtons [i], NavigationDirection.left, perksButtons [i - m]);
@@ -154,9 +154,9 @@ public class UpgradesNavigation : MonoBehaviour
 			
 			if (i + 1 < allPerks.Length) {
 				if (allPerks [i + 1].assigned) {
-					// Looks ahead at most four places; for example, from perk 1 with perk 2
-					// assigned it tries 3, then 4, 5.
-					for (int j = 2; j <= 4; j++) {
+					// Looks ahead up to the last perk; for example, from perk 1 with perk 2
+					// assigned it tries 3, then 4, 5, 6.
+					for (int j = 2; j <= allPerks.Length - i; j++) {
 						if (i + j < allPerks.Length)
 							if (!allPerks [i + j].assigned) {
 								ChangeNavigation (perksButtons [i], NavigationDirection.right, perksButtons [i + j]);

@@ -81,8 +81,8 @@ public class WhichScreen : MonoBehaviour
 				break;
 			case ScreenName.perks:
 				// In perks, the first back press leaves a highlighted perk for its panel; only an
-				// unhighlighted back closes the panel and returns to shop.
-				if (!UpgradesNavigation.Instance.perkHighlighted) {
+				// unhighlighted back with no perk moving closes the panel and returns to shop.
+				if (!UpgradesNavigation.Instance.perkHighlighted && !UpgradesController.Instance.perksAreMoving) {
 					UpgradesController.Instance.HideUpradePanel ();
 					currentScreen = ScreenName.shop;
 				} else
