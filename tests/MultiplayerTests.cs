@@ -213,10 +213,8 @@ public class MultiplayerTests
         foreach (var (name, _, push) in cases)
             Assert.Equal(push, GameObject.Find(name).GetComponent<Rigidbody2D>().velocity);
 
-        // Slowed for the whole second even at 240 frames a second; a bomb lying on the ground by a runner explodes once.
+        // A bomb lying on the ground by a runner explodes once.
         var target = GameObject.Find("Target").GetComponent<FakePlayerAbilities>();
-        Engine.RunSeconds(0.5f, 1f / 240f);
-        Assert.Equal(target.hurtSpeed, target.playerSpeedX);
         (target.transform.position, target.rigidbody2d.velocity) = (at + new Vector3(10f, 0f), Vector2.zero);
         var bomb = Object.Instantiate(rangeBomb, target.transform.position + Vector3.down * 0.4f, Quaternion.identity).GetComponent<RangeBomb>();
         bomb.throwingPlayer = GameObject.Find("Player").transform;

@@ -320,7 +320,6 @@ public class TutController : MonoBehaviour
             {
                 HideScreen();
                 Resume();
-                PauseGame.Instance.pauseAllowed = true;
                 switch (currentScreen.name)
                 {
                     case "_matches":
@@ -345,7 +344,7 @@ public class TutController : MonoBehaviour
     public void EnterTrigger(string screenName)
     {
         // Blocks the normal pause menu while a hint is up; it is allowed again when the screen is
-        // closed, or at once for a trigger that shows no screen.
+        // closed with its key, or at once for a trigger that shows no screen.
         PauseGame.Instance.pauseAllowed = false;
         switch (screenName)
         {
