@@ -248,6 +248,8 @@ public class HazardAndServiceTests
     {
         var runner = PlayLevel1();
         Purchawa mushroom = null, poisonous = null;
+        PurchawaTrigger spiky = null;
+        PugTrigger pug = null;
         Dynamite dynamite = null;
         GameObject crate = null;
         TNT tnt = null;
@@ -260,6 +262,13 @@ public class HazardAndServiceTests
             poisonous.deadly = true;
             Make("HitParticles", Make("PurchawaTopHit", Make("PurchawaTop", poisonous.gameObject, 85f, typeof(Animator)), 85f, typeof(SpriteRenderer)), 85f);
             Add<PurchawaTrigger>("Trigger", poisonous.gameObject, 85f, typeof(BoxCollider2D));
+            spiky = Add<PurchawaTrigger>("Trigger", Add<Purchawa>("Purchawa", null, 82f).gameObject, 82f, typeof(BoxCollider2D));
+            spiky.tag = "Spikes";
+            var run = Add<PugRunning>("PugRunning", null, 90f, typeof(Animator));
+            (run.anim, run.cameraPosition, run.yellowSnow) = (Anim(run), run.transform, Make("YellowSnow", null, 90f));
+            Make("Pug", run.gameObject, 90f);
+            pug = run.pugTrigger = Add<PugTrigger>("PugTrigger", null, 88f, typeof(BoxCollider2D));
+            (pug.pug, pug.canvas, pug.playerBlock) = (run, GameObject.Find("Canvas").GetComponent<Canvas>(), Make("PlayerBlock", null, 88f));
             dynamite = Add<Dynamite>("Dynamite", null, 100f, typeof(Rigidbody2D), typeof(BoxCollider2D));
             dynamite.explosion = Prefab("Blast", typeof(CircleCollider2D), typeof(TntExplosion));
             var blast = dynamite.explosion.GetComponent<TntExplosion>();
@@ -279,6 +288,9 @@ public class HazardAndServiceTests
         Touch(bounce);
         Assert.Equal(new Vector2(12f, 40f), runner.rigidbody2d.velocity);
         Assert.Contains("Jump", mushroom.GetComponentInChildren<Animator>().TriggersSet);
+        runner.rigidbody2d.velocity = new Vector2(12f, -5f);
+        Touch(spiky);                                                      // a Spikes-tagged one, with no top to animate
+        Assert.Equal(new Vector2(12f, 40f), runner.rigidbody2d.velocity);
         Assert.False(NewController.Instance.enabled);
         Engine.RunSeconds(0.2f);
         Assert.True(NewController.Instance.enabled);
@@ -290,6 +302,12 @@ public class HazardAndServiceTests
         Assert.True(poisonous.transform.Find("PurchawaTop/PurchawaTopHit/HitParticles").gameObject.activeSelf);
         Assert.Null(poisonous.transform.Find("Trigger"));
 
+        // The pug's cutscene holds the runner until Escape skips it.
+        Touch(pug);
+        Assert.False(NewController.Instance.enabled);
+        TestGame.Tap(KeyCode.Escape);
+        Assert.True(NewController.Instance.enabled && !PauseGame.Instance.gamePaused);
+
         // Dynamite: its blast breaks the crate and sets off the TNT beside it, whose blast pushes and kills.
         dynamite.Explode();
         Engine.Run(2);
@@ -298,6 +316,8 @@ public class HazardAndServiceTests
         Touch(UnityEngine.Object.FindObjectsOfType<TntExplosion>().First(e => e.instantKill));
         Assert.Equal(new Vector2(-37.5f, 25f), runner.rigidbody2d.velocity);
         Assert.True(runner.dead);
+        Engine.Frame();
+        TestGame.Tap(KeyCode.Escape);                                      // the cutscene is over: nothing to skip
         Assert.Empty(Engine.Exceptions);
     }
 
@@ -399,6 +419,7 @@ public class HazardAndServiceTests
         AnimatedMonster10Menu dog = null;
         Cloud cloud = null;
         RandomSound birds = null;
+        GutWorm worm = null;
         Water water = null;
         GameObject weed = null, surface = null, grass = null;
         Engine.Build(() =>
@@ -414,6 +435,8 @@ public class HazardAndServiceTests
             cloud.cloud2Colors = cloud.cloud1Colors = cloud.cloudM1Colors = new[] { Color.gray };
             birds = Add<RandomSound>("Birds", null, 0f, S);
             (birds.clips, birds.playWithRandomBreaks, birds.volumeMin, birds.volumeMax) = (clips, true, 0.2f, 0.5f);
+            worm = Add<GutWorm>("GutWorm", null, 0f, A, S);
+            worm.clips = clips;
             weed = Make("Seaweed", null, 0f, typeof(MeshFilter), typeof(Wodorosty));
             weed.GetComponent<MeshFilter>().sharedMesh.vertices = Enumerable.Range(0, 121).Select(i => new Vector3(i % 11, i / 11, 0f)).ToArray();
             water = Add<Water>("Water", null, 0f, typeof(BoxCollider2D));
@@ -455,6 +478,8 @@ public class HazardAndServiceTests
         Assert.Equal(Color.gray, sprite.color);
         var birdsAudio = birds.GetComponent<AudioSource>();
         Assert.True(birdsAudio.isPlaying && Within(birdsAudio.volume, 0.2f, 0.5f) && Within(birdsAudio.pitch, 0.85f, 1.15f));
+        for (int i = 0; i < 50; i++) worm.PlaySound();                     // the worm's animation event, played over and over
+        Assert.True(Within(worm.GetComponent<AudioSource>().volume, 0.25f, 0.4f));
         var now = weed.GetComponent<MeshFilter>().mesh.vertices;
         Assert.True(now.Take(7).All(v => v.z == 0f) && Within(now[120].z, -10f, -2f));
         Assert.NotEqual(wave[60].z, now[60].z);
@@ -476,7 +501,7 @@ public class HazardAndServiceTests
     {
         var runner = PlayLevel1();
         SmartTurnOff tree = null;
-        RandomSound stream = null;
+        RandomSound stream = null, brook = null;
         Engine.Build(() =>
         {
             tree = Add<SmartTurnOff>("Tree", null, 0f);
@@ -484,26 +509,29 @@ public class HazardAndServiceTests
             Make("Leaves", tree.gameObject, 0f);
             stream = Add<RandomSound>("Stream", null, 0f, typeof(AudioSource));
             (stream.clips, stream.smartTurnOn) = (new[] { new AudioClip { length = 3f } }, true);
+            brook = Add<RandomSound>("Brook", null, 0f, typeof(AudioSource));
+            (brook.clips, brook.smartTurnOn, brook.playWithRandomBreaks, brook.breakTimeMax) = (new[] { new AudioClip { length = 0.1f } }, true, true, 0f);
         });
         var leaves = tree.transform.GetChild(0).gameObject;
         var audio = stream.GetComponent<AudioSource>();
         void Ahead(float treeX, float streamX)
         {
             tree.transform.position = new Vector3(runner.transform.position.x + treeX, 100f, 0f);
-            stream.transform.position = new Vector3(runner.transform.position.x + streamX, 100f, 0f);
+            stream.transform.position = brook.transform.position = new Vector3(runner.transform.position.x + streamX, 100f, 0f);
             Engine.Frame();
         }
         Ahead(100f, 50f);    // far ahead: hidden and silent
         Assert.False(leaves.activeSelf || audio.isPlaying);
         Ahead(30f, 10f);     // near: shown and playing
-        Assert.True(leaves.activeSelf && audio.isPlaying);
+        Assert.True(leaves.activeSelf && audio.isPlaying && brook.GetComponent<AudioSource>().isPlaying);
         Ahead(-30f, -40f);   // passed: the tree's parts are removed, the sound stops
         Engine.Frame();
         Assert.False(leaves);
         Assert.Null(tree.GetComponent<SmartTurnOff>());
         Assert.False(audio.isPlaying);
-        Ahead(-30f, 10f);    // and does not start again
-        Assert.False(audio.isPlaying);
+        Ahead(-30f, 10f);    // and does not start again, nor after a break
+        Engine.RunSeconds(0.3f);
+        Assert.False(audio.isPlaying || brook.GetComponent<AudioSource>().isPlaying);
         Assert.Empty(Engine.Exceptions);
     }
 }

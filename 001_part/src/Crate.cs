@@ -32,9 +32,9 @@ public class Crate : MonoBehaviour
     private void OnDestroy()
     {
         // Range(0, 100) gives 0..99, so chanceToSpawnMatches reads as a percentage; 0 never spawns
-        // and 100 or more always does.
+        // and 100 or more always does. Nothing spawns while the scene itself is unloading.
         int spawn = Random.Range(0, 100);
-        if (spawn< chanceToSpawnMatches)
+        if (spawn< chanceToSpawnMatches && gameObject.scene.isLoaded)
         {
             Instantiate(matches, transform.position, Quaternion.identity);
         }

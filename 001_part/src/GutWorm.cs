@@ -37,9 +37,8 @@ public class GutWorm : MonoBehaviour
         AudioClip clip = clips[which];
 
         audioSource.pitch = Random.Range(0.8f, 1.15f);
-        // The volume shifts by up to 0.15 from its current value on every call, so it can drift
-        // over repeated plays.
-        audioSource.volume = audioSource.volume - Random.Range(-0.15f, 0.15f);
+        // The volume is reset on every call to between 0.25 and 0.4, so it does not drift.
+        audioSource.volume = 0.4f - Random.Range(0, 0.15f);
         audioSource.clip = clip;
         audioSource.Play();
     }

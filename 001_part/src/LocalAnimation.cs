@@ -50,10 +50,10 @@ public class LocalAnimation : MonoBehaviour {
 			// frame while playing, plus one frame after stopping.
 			transform.localPosition += localPos;
 			if (transform.localEulerAngles.y < 0) {
-				transform.localEulerAngles += new Vector3 (transform.localEulerAngles.x, transform.localEulerAngles.y, localRot.z);
+				transform.localEulerAngles += new Vector3 (localRot.x, localRot.y, localRot.z);
 			} 
 			else{
-				transform.localEulerAngles += new Vector3 (transform.localEulerAngles.x, transform.localEulerAngles.y, localRot.z);
+				transform.localEulerAngles += new Vector3 (localRot.x, localRot.y, localRot.z);
 			}
 			wasPlaying = anim.isPlaying;
 		}

@@ -148,9 +148,9 @@ public class NewSpiker : MonoBehaviour
 
         yield return new WaitForSeconds(2f);
 
-        // After this the Animator is gone, so later calls to HitAnimation or ChangeAnimationSpeed
-        // have none to use.
-        Destroy(anim);
+        // The Animator is only stopped, so later calls to HitAnimation or ChangeAnimationSpeed
+        // still find it.
+        anim.enabled = false;
     }
 
 }

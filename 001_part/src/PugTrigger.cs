@@ -31,7 +31,7 @@ public class PugTrigger : MonoBehaviour
     {
         if (Input.GetKeyDown(KeyCode.Escape) || InputManager.ActiveDevice.GetControl(InputControlType.Action1).WasPressed)
         {
-            // Skipping works only once the cutscene has started.
+            // Skipping works only while the cutscene runs.
             if(endAnimation)
             {
                 TurnOff();
@@ -64,6 +64,7 @@ public class PugTrigger : MonoBehaviour
     /// </summary>
     public void TurnOff ()
     {
+        endAnimation = false;
         PauseGame.Instance.pauseAllowed = true;
         canvas.enabled = true;
         playerBlock.SetActive(false);

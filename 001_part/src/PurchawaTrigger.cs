@@ -29,7 +29,7 @@ public class PurchawaTrigger : MonoBehaviour
         }
         else
         {
-            // Objects tagged Spikes have no animator, so they must not reach the Jump trigger.
+            // Objects tagged Spikes have no animator; they bounce without the Jump trigger.
             if(gameObject.tag != "Spikes")
                 purchawaAnimator = transform.parent.Find("PurchawaTop").gameObject.GetComponent<Animator>();
         }
@@ -64,7 +64,8 @@ public class PurchawaTrigger : MonoBehaviour
                 // Only a falling player bounces, so one rising through the trigger passes through.
                 if (player.rigidbody2d.velocity.y < 0)
                 {
-                    purchawaAnimator.SetTrigger("Jump");
+                    if (purchawaAnimator)
+                        purchawaAnimator.SetTrigger("Jump");
                     player.ExternalJump(howFar, howHigh);
                 }
             }
@@ -78,7 +79,8 @@ public class PurchawaTrigger : MonoBehaviour
 
                 if (player.rigidbody2d.velocity.y < 0)
                 {
-                    purchawaAnimator.SetTrigger("Jump");
+                    if (purchawaAnimator)
+                        purchawaAnimator.SetTrigger("Jump");
                     player.ExternalJump(howFar, howHigh);
                 }
             }

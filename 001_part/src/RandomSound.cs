@@ -98,6 +98,7 @@ public class RandomSound : MonoBehaviour {
 			}else if (distanceToPlayer < distanceToDeactivate) {
 
 				audioSource.Stop ();
+				StopAllCoroutines ();
 				// Clearing the flag stops all further distance checks, so the sound never
 				// restarts.
 				smartTurnOn = false;
@@ -107,7 +108,8 @@ public class RandomSound : MonoBehaviour {
 
 	IEnumerator PlayWithRandomBreaks(){
 
-		clipNumber = 0;
+		// Starts from the clip Start chose (the first one if it is not in clips).
+		clipNumber = Mathf.Max (0, System.Array.IndexOf (clips, audioSource.clip));
 
 		audioSource.clip = clips [clipNumber]; 
 
@@ -126,9 +128,8 @@ public class RandomSound : MonoBehaviour {
 
 			audioSource.Play ();
 
-			// The wait uses the length of the next clip, already advanced above, not the one just
-			// started.
-			yield return new WaitForSeconds (Random.Range(clips[clipNumber].length + breakTimeMin, clips[clipNumber].length + breakTimeMax));
+			// The wait uses the length of the clip just started, plus a random break.
+			yield return new WaitForSeconds (Random.Range(audioSource.clip.length + breakTimeMin, audioSource.clip.length + breakTimeMax));
 		}
 
 	}

@@ -64,6 +64,7 @@ public class SpikerTrigger : MonoBehaviour {
 
 	void SlowDownAnimation(){
 
+		StopAllCoroutines ();
 		spiker.anim [clip].speed = oldAnimationSpeed;
 	}
 

@@ -142,7 +142,7 @@ public class Swim : MonoBehaviour
                 i += Time.fixedDeltaTime;
             }
             if (!enabled)
-                bloom.enabled = true;
+                bloom.enabled = false;
 
             bloomIsChanging = false;
         }

@@ -24,9 +24,9 @@ public class TumbleweedsActivator : MonoBehaviour
         {
             foreach (GameObject tumbleweed in tumbleweeds)
             {
-                // Entering again re-activates them, and destroyed tumbleweeds would leave stale
-                // entries here.
-                tumbleweed.SetActive(true);
+                // Entering again re-activates them; destroyed tumbleweeds are skipped.
+                if (tumbleweed)
+                    tumbleweed.SetActive(true);
             }
         }
     }

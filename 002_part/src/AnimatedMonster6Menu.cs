@@ -63,7 +63,7 @@ public class AnimatedMonster6Menu : MonoBehaviour
 			if (mouseOver)
 			{
 				anim.SetBool("Up", false);
-				up = true;
+				up = false;
 				StartCoroutine(WaitBeforeStart());
 			}
 			runninng = false;

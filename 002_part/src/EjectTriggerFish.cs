@@ -66,7 +66,7 @@ public class EjectTriggerFish : MonoBehaviour
     void Move()
     {
         // If Start left the fish hidden, moving shows it and ends polling.
-        if (!start)
+        if (!fish.activeSelf)
         {
             fish.SetActive(true);
 

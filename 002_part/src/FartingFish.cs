@@ -187,7 +187,8 @@ public class FartingFish : MonoBehaviour
                 anim.SetBool("fartingOnly", true);
             }
 
-            if (animationStop)
+            // A win-screen fish has no player to measure the turn-off distance from.
+            if (animationStop && !winScreen)
             {
                 StartCoroutine("WaitAndTurnOff");
             }

@@ -35,7 +35,7 @@ public class WavySpriteRandom : MonoBehaviour
 
             // Only height is multiplied, by a factor between ySizeMin and ySizeMax (0.6 to 1 by
             // default).
-            transform.localScale = new Vector3(transform.localScale.x, transform.localScale.y * Random.Range(ySizeMin, ySizeMax));
+            transform.localScale = new Vector3(transform.localScale.x, transform.localScale.y * Random.Range(ySizeMin, ySizeMax), transform.localScale.z);
 
             // Roughly half the objects are mirrored by a 180° turn about the y axis.
             if (Random.Range(0f, 10f) > 5f)
