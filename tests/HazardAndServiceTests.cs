@@ -148,7 +148,7 @@ public class HazardAndServiceTests
     [Fact]
     public void Hazards_HurtOnceAtATimeThenRecover()
     {
-        var runner = PlayLevel1();
+        var runner = PlayLevel1(1);
         NewSpikerHurt spikes = null;
         Tumbleweed weed = null;
         CowboyTrigger trigger = null;
@@ -175,10 +175,26 @@ public class HazardAndServiceTests
         Assert.False(weed);
         Assert.NotNull(GameObject.Find("WeedBits(Clone)"));
 
-        // The slowdown ends and the speed climbs back to the maximum.
+        // The slowdown ends and the speed climbs back to the maximum; a Shit stuck on him meanwhile stops that climb.
         Assert.True(Engine.RunUntil(() => !runner.hurt, 120));
+        Assert.True(Engine.RunUntil(() => runner.playerSpeedX > runner.hurtSpeed, 120));
+        Shit blob = null;
+        Enemy.Instance.stopped = true;                                    // the hits below outlast the run: no catch, no finish
+        GameObject.Find("Finish").SetActive(false);
+        Engine.Build(() => blob = Add<Shit>("Shit", null, 82f, typeof(Animator)));
+        blob.Hit();
+        Engine.RunSeconds(0.5f);
+        Assert.Equal(runner.hurtSpeed - 3f, runner.playerSpeedX);
         Assert.True(Engine.RunUntil(() => runner.playerSpeedX >= runner.playerSpeedMax, 300));
-        Assert.False(runner.anim.GetBool("sad"));
+        Assert.False(runner.anim.GetBool("sad") || runner.hurt);
+
+        // A bomb hit during a bomb's slowdown lengthens that slowdown only, not a later one.
+        runner.BombHurt();
+        runner.BombHurt();
+        Assert.True(Engine.RunUntil(() => runner.playerSpeedX >= runner.playerSpeedMax, 300));
+        runner.BombHurt();
+        Engine.RunSeconds(1.2f);
+        Assert.True(runner.playerSpeedX > runner.hurtSpeed);
 
         // The cowboy starts once, however often the runner enters; his bullet hurts again.
         Touch(trigger);
@@ -191,6 +207,13 @@ public class HazardAndServiceTests
         Assert.True(runner.hurt && !runner.dead);
         Assert.Equal(2, SteamAchivements.Instance.numberOfHitsInRun);
         Assert.False(bullet);
+
+        // A trap pins the runner; a power jump ends the hurt and frees him.
+        Engine.RunSeconds(0.2f);
+        runner.Trap();
+        BoostersController.Instance.UsePowerJump();
+        Engine.RunSeconds(1f);
+        Assert.Equal(RigidbodyType2D.Dynamic, runner.rigidbody2d.bodyType);
         Assert.Empty(Engine.Exceptions);
     }
 

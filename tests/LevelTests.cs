@@ -161,6 +161,11 @@ public class LevelTests
         Behind(5f);
         TestGame.Tap(Key("SlowEnemy"));                                            // one stunning fart per level (slowEnemyAmount 1)
         Assert.False(enemy.stunned);
+        Behind(4f);
+        Engine.Frame();                                                   // the open mouth eases the speed
+        enemy.StartCoroutine(enemy.SlowEnemy());                          // SlowEnemy stops that and halves the speed each frame
+        Engine.Run(9);
+        Assert.True(enemy.actualMoveSpeed < 0.03f);
 
         TestGame.Tap(Key("FartyJump"));                                            // each power jump or dash costs a match, shown and saved
         Assert.Equal(Saver.Instance.fartJumpVelocity, p.rigidbody2d.velocity.y);

@@ -122,9 +122,10 @@ public class Enemy : MonoBehaviour
                                 anim.SetBool("attack", true);
                                 // This starts a coroutine every physics step inside the range.
                                 // Only the first one does anything, because
-                                // slowedDownBeforeCloseJaw is checked at its start.
+                                // slowedDownBeforeCloseJaw is checked at its start. It is started
+                                // by name so that SlowEnemy can stop it.
                                 if(!playerScript.dead)
-                                    StartCoroutine(ChangeEnemySpeedWhenAttacking());
+                                    StartCoroutine("ChangeEnemySpeedWhenAttacking");
                                 else
                                 {
                                     actualMoveSpeed = defaultEnemySpeed;
@@ -389,9 +390,10 @@ public class Enemy : MonoBehaviour
 
     public IEnumerator SlowEnemy()
     {
-        // The string form of StopCoroutine only stops coroutines started by that name. Coroutines
-        // started from an IEnumerator call are not stopped this way.
+        // The attack coroutine is started by this name, so this stops it; the jaw it held shut is
+        // let go.
         StopCoroutine("ChangeEnemySpeedWhenAttacking");
+        canCloseJaw = true;
         float timer = 0;
         while(timer < 1)
         {
@@ -406,9 +408,9 @@ public class Enemy : MonoBehaviour
 
     public void OnWin()
     {
-        // Pulls the monster up to 20 units behind a player who is more than 15 ahead, so it stays
+        // Pulls the monster up to 20 units behind a player who is more than 20 ahead, so it stays
         // close for the win scene.
-        if(PlayerAbilities.Instance.transform.position.x - transform.position.x > 15f && !stopped)
+        if(PlayerAbilities.Instance.transform.position.x - transform.position.x > 20f && !stopped)
             transform.position = new Vector2(PlayerAbilities.Instance.transform.position.x - 20f, transform.position.y);
         if(omnomus)
             GrowlOpenMouth();

@@ -750,7 +750,7 @@ public class PlayerAbilities : MonoBehaviour
             {
                 pushX = hurtPushX / 2.5f;
                 pushY = 0f;
-                StopCoroutine(RecoveryWithAcceleration());
+                StopCoroutine("RecoveryWithAcceleration");
             }
             else
             {
@@ -864,8 +864,8 @@ public class PlayerAbilities : MonoBehaviour
         {
             playerSound.PlayHitSound();
             playerSpeedX = 0f;
-            // The body is made Static to pin the player in place. It is made Dynamic again only at
-            // the end of SlowDownWhenHurt.
+            // The body is made Static to pin the player in place. It is made Dynamic again at the
+            // end of SlowDownWhenHurt, or by Recovery when a booster cuts the hurt short.
             rigidbody2d.bodyType = RigidbodyType2D.Static;
             hurt = true;
             StartCoroutine("SlowDownWhenHurt");
@@ -895,8 +895,8 @@ public class PlayerAbilities : MonoBehaviour
             if (!hurt)
             {
                 hurt = true;
-                // Only the first hit scales hurtTime. Nothing in this method resets it, so the
-                // scaled value carries over until Recovery restores the default.
+                // Only the first hit scales hurtTime. Nothing in this method resets it; the end of
+                // SlowDownWhenHurt or Recovery restores the default.
                 hurtTime = hurtTime * hurtTimeMultiplier;
                 StartCoroutine("SlowDownWhenHurt");
             }
@@ -926,7 +926,8 @@ public class PlayerAbilities : MonoBehaviour
         }
 
         rigidbody2d.bodyType = RigidbodyType2D.Dynamic;
-        StartCoroutine(RecoveryWithAcceleration());
+        hurtTime = hurtTimeDefault;
+        StartCoroutine("RecoveryWithAcceleration");
     }
 
     public IEnumerator RecoveryWithAcceleration()
@@ -947,6 +948,7 @@ public class PlayerAbilities : MonoBehaviour
 
     void Recovery()
     {
+        rigidbody2d.bodyType = RigidbodyType2D.Dynamic;
         hurtTime = hurtTimeDefault;
         hurt = false;
         anim.SetBool("hurt", false);
@@ -980,7 +982,8 @@ public class PlayerAbilities : MonoBehaviour
     IEnumerator WaitAfterExternalJump()
     {
         yield return new WaitForSeconds(0.1f);
-        NewController.Instance.enabled = true;
+        if (!dead)
+            NewController.Instance.enabled = true;
     }
     /// <summary>
     /// Both the current cap and the max are set, so RecoveryWithAcceleration afterwards climbs to
@@ -1152,7 +1155,8 @@ public class PlayerAbilities : MonoBehaviour
         NewController.Instance.enabled = false;
         BoostersController.Instance.boostersActive = false;
         yield return new WaitForSeconds(0.25f);
-        NewController.Instance.enabled = true;
+        if (!dead)
+            NewController.Instance.enabled = true;
         BoostersController.Instance.boostersActive = true;
         anim.SetBool("running", false);
         transform.Find("BubblesParticleSystem").gameObject.SetActive(true);

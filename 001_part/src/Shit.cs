@@ -86,7 +86,7 @@ public class Shit : MonoBehaviour {
 			hit = true;
 			move = false;
 			anim.SetTrigger ("hit");
-			StopCoroutine (PlayerAbilities.Instance.RecoveryWithAcceleration ());
+			PlayerAbilities.Instance.StopCoroutine ("RecoveryWithAcceleration");
 			PlayerAbilities.Instance.SlowDown ();
 			StartCoroutine (WaitBeforeDestroyWhenStick ());
 		}
@@ -106,8 +106,10 @@ public class Shit : MonoBehaviour {
 		yield return new WaitForSeconds (lifeTimeWhenStickToPlayer);
 		hit = false;
 		move = false;
-		// Started on the player so the recovery survives this object's destruction.
-		PlayerAbilities.Instance.StartCoroutine (PlayerAbilities.Instance.RecoveryWithAcceleration ());
+		// SlowDown's hurt ends here. The recovery is started on the player, by name, so it survives
+		// this object's destruction and a later hit can stop it.
+		PlayerAbilities.Instance.hurt = false;
+		PlayerAbilities.Instance.StartCoroutine ("RecoveryWithAcceleration");
 		Destroy (gameObject);
 	}
 
