@@ -262,8 +262,9 @@ public class PlayerAbilities : MonoBehaviour
 
         if (hitL || hitR)
         {
-            // The slope is taken only from the left ray's normal. When only the right ray hits,
-            // hitL is empty and its normal is zero, so Atan2(0,0) gives an angle of 0.
+            // The slope is taken from the left ray's normal, or from the right one when only it hits.
+            if (!hitL)
+                hitL = hitR;
             groundAngle = Mathf.Abs(Mathf.Atan2(hitL.normal.x, hitL.normal.y) * Mathf.Rad2Deg);
 
             // jumped is cleared only while falling, so the upward frames just after a jump, when
@@ -883,13 +884,12 @@ public class PlayerAbilities : MonoBehaviour
 
 
             float i = 0;
-            // The yield waits one frame, but the timer adds the fixed step each time, so how long
-            // this lasts depends on the frame rate rather than on about 0.1 s.
+            // The push is held for about 0.1 s, counted in frame time while yielding per frame.
             while (i < 0.1f)
             {
                 rigidbody2d.velocity = new Vector2(pushForceX, pushForceY);
                 yield return null;
-                i += Time.fixedDeltaTime;
+                i += Time.deltaTime;
             }
 
             if (!hurt)

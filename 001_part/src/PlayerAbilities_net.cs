@@ -555,9 +555,8 @@ public class PlayerAbilities_net : NetworkBehaviour {
 
         if (GroundCheck())
         {
-            // The loop steps by the fixed timestep but yields per frame, so the push lasts a tenth
-            // of a second only when frame and physics rates match.
-            for (float i = 0.0f; i < 0.1f; i += Time.fixedDeltaTime)
+            // The push is held for about 0.1 s, counted in frame time while yielding per frame.
+            for (float i = 0.0f; i < 0.1f; i += Time.deltaTime)
             {
                 rigidbody2d.velocity = new Vector2(hurtPushX, hurtPushY);
                 yield return null;
@@ -565,7 +564,7 @@ public class PlayerAbilities_net : NetworkBehaviour {
         }
         else
         {
-            for (float i = 0.0f; i < 0.1f; i += Time.fixedDeltaTime)
+            for (float i = 0.0f; i < 0.1f; i += Time.deltaTime)
             {
                 // Knockback in the air points forward (positive x) and twice as high as on the
                 // ground.
@@ -588,7 +587,7 @@ public class PlayerAbilities_net : NetworkBehaviour {
     IEnumerator SlowDownWhenHurt()
     {
 
-        for (float i = 0.0f; i <= hurtTime; i += Time.fixedDeltaTime)
+        for (float i = 0.0f; i <= hurtTime; i += Time.deltaTime)
         {
             anim.SetBool("hurt", true);
             anim.SetBool("sad", true);

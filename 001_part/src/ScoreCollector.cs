@@ -52,8 +52,6 @@ public class ScoreCollector: MonoBehaviour {
 	private int allCoinsOnLevel = 0;
 	private Transform collectCoinsPoint;
 	private Transform collectMatchesPoint;
-	private float VelocityX;
-	private float VelocityY;
 	private bool dead;
 	private float smoothTime = 0.15f;
 
@@ -96,12 +94,13 @@ public class ScoreCollector: MonoBehaviour {
 		float newPositionX = bonus.transform.position.x;
 		float newPositionY = bonus.transform.position.y;
 		float timer = 0f;
+		// Velocity at Animation time, kept per bonus. ref parameter
+		float VelocityX = 0;
+		float VelocityY = 0;
 
-		// The 0.5 s timer ends the flight even if the distance test never fails.
-		while ((newPositionX - target.transform.position.x < 2f || newPositionY - target.transform.position.y < 2f) && timer < 0.5f) {
+		// The flight ends within 2 units of the counter, or after 0.5 s.
+		while ((Mathf.Abs (newPositionX - target.transform.position.x) > 2f || Mathf.Abs (newPositionY - target.transform.position.y) > 2f) && timer < 0.5f) {
 
-			// Velocity fields are shared, so bonuses in flight together affect each other's
-			// damping.
 			newPositionX = Mathf.SmoothDamp (bonus.transform.position.x, target.transform.position.x, ref VelocityX, smoothTime);
 			newPositionY = Mathf.SmoothDamp (bonus.transform.position.y, target.transform.position.y, ref VelocityY, smoothTime);
 
