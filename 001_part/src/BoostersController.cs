@@ -220,10 +220,8 @@ public class BoostersController : MonoBehaviour {
         }
     }
 
-    private System.Collections.IEnumerator FartCloud(Transform _fartCloudPosition)
+    private System.Collections.IEnumerator FartCloud(Transform fartCloudPosition)
     {
-        Transform fartCloudPosition = _fartCloudPosition;
-
         float timer = 0;
         while (timer < 1)
         {
