@@ -130,8 +130,7 @@ public class BoostersController_net : MonoBehaviour {
 	public void UsePowerJump () {
 		// Power jump and dash share one match counter and the matchesActive lock. A press while
 		// ActiveCounter is still running is ignored, so at most one match is spent per second.
-		bool firstActive = matchesAmount > 0 ? true : false;
-		if (firstActive) {
+		if (matchesAmount > 0) {
 			if (!matchesActive) {
 				matchesActive = true;
 				matchesActiveCounter.gameObject.SetActive (true);
@@ -144,8 +143,7 @@ public class BoostersController_net : MonoBehaviour {
 		}
 	}
 	public void UsePowerDash () {
-		bool firstActive = matchesAmount > 0 ? true : false;
-		if (firstActive) {
+		if (matchesAmount > 0) {
 			if (!matchesActive) {
 				matchesActive = true;
 				matchesActiveCounter.gameObject.SetActive (true);
@@ -181,8 +179,7 @@ public class BoostersController_net : MonoBehaviour {
 		yield return new WaitForSeconds (1f);
 	}
 
-	private IEnumerator FartCloud (Transform _fartCloudPosition) {
-		Transform fartCloudPosition = _fartCloudPosition;
+	private IEnumerator FartCloud (Transform fartCloudPosition) {
 		// Polls for about one second. It stuns only if the shark is within 7 units on x, then
 		// stops polling. If the shark never comes that close, the cloud does nothing.
 		for (float i = 0; i < 1; i += Time.deltaTime) {
