@@ -34,7 +34,7 @@ public class Checkpoint : MonoBehaviour {
 		// The heart is loaded from Resources and placed at the "Active" child, so both the
 		// resource and that child must exist.
 		heart = (GameObject)Resources.Load("Heart", typeof(GameObject));
-		heart = Instantiate (heart, activeTransform.position, Quaternion.identity) as GameObject;
+		heart = Instantiate (heart, activeTransform.position, Quaternion.identity);
 
 		SpriteRenderer heartSpriteRend = heart.GetComponentInChildren<SpriteRenderer> ();
 		SpriteRenderer checkpointSpriteRend = GetComponentInChildren<SpriteRenderer> ();
