@@ -15,9 +15,9 @@ public class Enemy : MonoBehaviour
     public float defaultEnemySpeedOld;
     private Vector3 velocity; // velocity used for regular enemy movement
     private GameObject player;
-    private float Velocity;
+    private float velocityY;
     private float VelocityStunned;
-    private float Velocity2;
+    private float speedVelocity;
     private float smoothTime = 0.5f;
     private bool speedChanged = false;
     [HideInInspector]
@@ -155,9 +155,9 @@ public class Enemy : MonoBehaviour
                         velocity = new Vector3(actualMoveSpeed, 0, 0);
                     }
                     transform.Translate(velocity * Time.deltaTime);
-                    // Follows the player's y plus 1, with a smoothing time of 0.5s. Velocity
+                    // Follows the player's y plus 1, with a smoothing time of 0.5s. velocityY
                     // carries the SmoothDamp state between steps.
-                    float newPosY = Mathf.SmoothDamp(gameObject.transform.position.y, player.transform.position.y + 1, ref Velocity, smoothTime);
+                    float newPosY = Mathf.SmoothDamp(gameObject.transform.position.y, player.transform.position.y + 1, ref velocityY, smoothTime);
                     transform.position = new Vector3(gameObject.transform.position.x, newPosY, gameObject.transform.position.z);
 
                 }
@@ -220,7 +220,7 @@ public class Enemy : MonoBehaviour
                 {
                     targetSpeed = playerScript.rigidbody2d.velocity.x + speedWhenPlayerIsMovingSlow;
                 }
-                float newSpeed = Mathf.SmoothDamp(actualMoveSpeed, targetSpeed, ref Velocity2, slowDownWOpenMouthValue);
+                float newSpeed = Mathf.SmoothDamp(actualMoveSpeed, targetSpeed, ref speedVelocity, slowDownWOpenMouthValue);
                 actualMoveSpeed = newSpeed;
 
                 yield return null;
@@ -229,11 +229,11 @@ public class Enemy : MonoBehaviour
             }
             canCloseJaw = true;
             timer = 0;
-            // Velocity2 is shared with the first loop, so the easing continues without a jump.
+            // speedVelocity is shared with the first loop, so the easing continues without a jump.
             while (timer < 1)
             {
 
-                float newSpeed = Mathf.SmoothDamp(actualMoveSpeed, defaultEnemySpeed, ref Velocity2, 2);
+                float newSpeed = Mathf.SmoothDamp(actualMoveSpeed, defaultEnemySpeed, ref speedVelocity, 2);
                 actualMoveSpeed = newSpeed;
 
                 yield return null;

@@ -24,7 +24,7 @@ public class Enemy_net : NetworkBehaviour {
 	private Vector3 velocity;
 	private float smoothTime = 0.5f;
 	public float secsBeforeCloseJaws = 1f;
-	float Velocity;
+	float velocityY;
 	float VelocityStunned;
 
 	bool speedChanged = false;
@@ -38,7 +38,7 @@ public class Enemy_net : NetworkBehaviour {
 	public float openMouthDistance = 6f;
 	public float slowDownWOpenMouthValue = 0.5f;
 	AudioSource[] audioSource;
-	private float Velocity2;
+	private float speedVelocity;
 
 	EnemyGrowlSounds enemyGrowlSounds;
 
@@ -81,7 +81,7 @@ public class Enemy_net : NetworkBehaviour {
 				transform.Translate (velocity * Time.deltaTime);
 
 				if (player) {
-					float newYPosition = Mathf.SmoothDamp (gameObject.transform.position.y, player.transform.position.y + 1, ref Velocity, smoothTime);
+					float newYPosition = Mathf.SmoothDamp (gameObject.transform.position.y, player.transform.position.y + 1, ref velocityY, smoothTime);
 					transform.position = new Vector3 (gameObject.transform.position.x, newYPosition, gameObject.transform.position.z);
 					// Catch-up rule: more than 20 units behind, the speed becomes player speed
 					// plus 5 (player 10 gives 15). It takes effect next step, since Translate has
@@ -110,7 +110,7 @@ public class Enemy_net : NetworkBehaviour {
 			for (float timer = 0; timer < secsBeforeCloseJaws; timer += Time.deltaTime) {
 				float speedOld = actualMoveSpeed;
 				// Only ever lowers speed toward 40% of the player's speed and never raises it.
-				float newSpeed = Mathf.SmoothDamp (actualMoveSpeed, player.playerSpeedX * 0.4f, ref Velocity2, slowDownWOpenMouthValue);
+				float newSpeed = Mathf.SmoothDamp (actualMoveSpeed, player.playerSpeedX * 0.4f, ref speedVelocity, slowDownWOpenMouthValue);
 				if (newSpeed < speedOld) {
 					actualMoveSpeed = newSpeed;
 				}
