@@ -220,8 +220,7 @@ public class Enemy : MonoBehaviour
                 {
                     targetSpeed = playerScript.rigidbody2d.velocity.x + speedWhenPlayerIsMovingSlow;
                 }
-                float newSpeed = Mathf.SmoothDamp(actualMoveSpeed, targetSpeed, ref speedVelocity, slowDownWOpenMouthValue);
-                actualMoveSpeed = newSpeed;
+                actualMoveSpeed = Mathf.SmoothDamp(actualMoveSpeed, targetSpeed, ref speedVelocity, slowDownWOpenMouthValue);
 
                 yield return null;
                 timer += Time.deltaTime;
@@ -233,8 +232,7 @@ public class Enemy : MonoBehaviour
             while (timer < 1)
             {
 
-                float newSpeed = Mathf.SmoothDamp(actualMoveSpeed, defaultEnemySpeed, ref speedVelocity, 2);
-                actualMoveSpeed = newSpeed;
+                actualMoveSpeed = Mathf.SmoothDamp(actualMoveSpeed, defaultEnemySpeed, ref speedVelocity, 2);
 
                 yield return null;
                 timer += Time.deltaTime;
