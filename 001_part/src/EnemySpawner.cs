@@ -10,7 +10,7 @@ public class EnemySpawner : NetworkBehaviour {
 	/// Runs only on the server. NetworkServer.Spawn creates the shark on connected clients.
 	/// </summary>
 	public override void OnStartServer () {
-		var spawnEnemy = (GameObject)Instantiate (enemyPrefab, enemySpawnPoint.transform.position, Quaternion.identity);
+		var spawnEnemy = Instantiate (enemyPrefab, enemySpawnPoint.transform.position, Quaternion.identity);
 		NetworkServer.Spawn (spawnEnemy);
 	}
 }
