@@ -30,14 +30,14 @@ public class Doodler : MonoBehaviour {
 		if (inDemo) {
 			if (Saver.Instance.LoadDoodler (skinName)) {
 				// doodler jest juz odblokowany, wyswietlam go
-				doodler = Instantiate (skin, transform.position, Quaternion.identity) as GameObject;
+				doodler = Instantiate (skin, transform.position, Quaternion.identity);
 				doodler.transform.parent = transform;
 				 // tutaj zwiekszam rozmiar doodlerkow, w przyszlosci moze to bedzie trzeba zmienic, wiec lepiej zrobic to w ten sposob niz zmienia sie juz w prefabrykacie
 				doodler.transform.localScale *= 1.2f;
 				unlocked = true;
 				Debug.Log ("doodler: " + skinName + " byl juz odblokowany");
 			} else if (PointsAndStarsCotroller.Instance.goldBeans >= starsToUnlock && unlockedOnlyByStars) {
-				doodler = Instantiate (skin, transform.position, Quaternion.identity) as GameObject;
+				doodler = Instantiate (skin, transform.position, Quaternion.identity);
 				doodler.transform.parent = transform;
 				doodler.transform.localScale *= 1.2f;
 				unlocked = true;
@@ -55,7 +55,7 @@ public class Doodler : MonoBehaviour {
 
 			// Checks Saver's goldBeans, whereas SetUpDoodler reads PointsAndStarsCotroller.
 			if (unlockedOnlyByStars && inDemo && !unlocked && Saver.Instance.goldBeans >= starsToUnlock) {
-				doodler = Instantiate (skin, transform.position, Quaternion.identity) as GameObject;
+				doodler = Instantiate (skin, transform.position, Quaternion.identity);
 				doodler.transform.parent = transform;
 				doodler.transform.localScale *= 1.2f;
 				unlocked = true;
@@ -88,7 +88,7 @@ public class Doodler : MonoBehaviour {
 	/// </summary>
 	public void UnlockDoodler(){
 		unlocked = true;
-		doodler = Instantiate (skin, transform.position, Quaternion.identity) as GameObject;
+		doodler = Instantiate (skin, transform.position, Quaternion.identity);
 		doodler.transform.parent = transform;
 
 		Saver.Instance.FindDoodler (skinName);
