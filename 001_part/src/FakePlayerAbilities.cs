@@ -805,21 +805,21 @@ public class FakePlayerAbilities : MonoBehaviour
     {
         // Ramps up from 0 to maxFlyVelocityYAsc while Space is held; the animator flag is cleared
         // on release.
-        float swimmingMultiplier = 0;
+        float flyMultiplier = 0;
 
         float flyVelocityYAsc = 0.1f;
 
         while (Input.GetKey(KeyCode.Space))
         {
-            if (swimmingMultiplier <= 1)
+            if (flyMultiplier <= 1)
             {
-                flyVelocityYAsc = maxFlyVelocityYAsc * swimmingMultiplier;
+                flyVelocityYAsc = maxFlyVelocityYAsc * flyMultiplier;
 
-                swimmingMultiplier += .1f;
+                flyMultiplier += .1f;
             }
             else
             {
-                flyVelocityYAsc = maxFlyVelocityYAsc * swimmingMultiplier;
+                flyVelocityYAsc = maxFlyVelocityYAsc * flyMultiplier;
             }
 
             rigidbody2d.velocity = new Vector2(rigidbody2d.velocity.x, flyVelocityYAsc);
