@@ -165,8 +165,8 @@ public class InputHandler: MonoBehaviour {
 		}
 	}
 
-	void PadDetached(InputDevice attachedPad){
-		print ("pad detached: " + attachedPad.Name);
+	void PadDetached(InputDevice detachedPad){
+		print ("pad detached: " + detachedPad.Name);
 
 		inputType = InputType.keyboard;
 		GameControler.Instance.PadDetached();
