@@ -72,13 +72,13 @@ public class LevelController : MonoBehaviour {
 
 		// Both flags are read from the save data for levelToLoad, so levelToLoad must be a valid
 		// index into Saver.Instance.levels.
-		bool hardCompletedTemp = Saver.Instance.levels[levelToLoad].completedHarder;
+		bool harderCompleted = Saver.Instance.levels[levelToLoad].completedHarder;
 		hardCompleted = Saver.Instance.levels[levelToLoad].completed;
 
 		// The gold bean hand shows only when the level is completed but not yet completed on the
 		// harder setting.
 		if(hardCompleted){
-			if (hardCompletedTemp){
+			if (harderCompleted){
 				handWithGoldBean.SetActive(false);
 			}
 			else{
