@@ -53,7 +53,7 @@ public class LoadSkin : MonoBehaviour
                     oldSkin.name = "OldSkin";
                     Destroy(oldSkin.gameObject);
                 }
-                GameObject skin = Instantiate(body, player.transform) as GameObject;
+                GameObject skin = Instantiate(body, player.transform);
                 skin.name = "Skin";
                 return;
             }
