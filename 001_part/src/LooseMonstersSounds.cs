@@ -31,11 +31,11 @@ public class LooseMonstersSounds : MonoBehaviour {
 	/// If every source is busy the sound is skipped; pitch varies by ±0.1, so 0.9 gives 0.8 to 1.0.
 	/// </summary>
 	void ChooseAudioSource(AudioClip[] clips, float pitch){
-		foreach (AudioSource A_Source in audioSources) {
-			if(!A_Source.isPlaying){
-				A_Source.clip = clips[Random.Range(0, clips.Length)];
-				A_Source.pitch = pitch +  Random.Range(-0.1f, 0.1f);
-				A_Source.Play ();
+		foreach (AudioSource source in audioSources) {
+			if(!source.isPlaying){
+				source.clip = clips[Random.Range(0, clips.Length)];
+				source.pitch = pitch +  Random.Range(-0.1f, 0.1f);
+				source.Play ();
 				return;
 			}
 		}
