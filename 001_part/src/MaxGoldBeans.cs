@@ -11,6 +11,6 @@ public class MaxGoldBeans : MonoBehaviour {
 	/// Visible only when the saved gold bean count is exactly 43.
 	/// </summary>
 	public void CheckIfMaxGoldBeans () {
-		gameObject.SetActive (Saver.Instance.goldBeans == 43);
+		gameObject.SetActive (Saver.Instance.goldBeans == PointsAndStarsCotroller.MaxGoldBeansCount);
 	}
 }
