@@ -86,66 +86,66 @@ public class MultiplayerFakeAbilities : MonoBehaviour
 
     public void Projectile(bool defaultAngle)
     {
-        GameObject spr = Instantiate(projectile, new Vector3(transform.position.x, transform.position.y + 0.2f, transform.position.z), Quaternion.identity);
+        GameObject shot = Instantiate(projectile, new Vector3(transform.position.x, transform.position.y + 0.2f, transform.position.z), Quaternion.identity);
         if (!defaultAngle)
         {
             // direction has length 1, so the impulse is always 40 whatever the mouse distance.
-            spr.GetComponent<Rigidbody2D>().AddForce(direction * 40, ForceMode2D.Impulse);
+            shot.GetComponent<Rigidbody2D>().AddForce(direction * 40, ForceMode2D.Impulse);
         }
         else
         {
             // The default throw goes up and to the right with an impulse of (25, 20).
-            spr.GetComponent<Rigidbody2D>().AddForce(new Vector2(25, 20), ForceMode2D.Impulse);
+            shot.GetComponent<Rigidbody2D>().AddForce(new Vector2(25, 20), ForceMode2D.Impulse);
         }
-        spr.GetComponent<Projectile>().throwingPlayer = transform;
+        shot.GetComponent<Projectile>().throwingPlayer = transform;
     }
 
 
     public void FastProjectile()
     {
-        GameObject spr = Instantiate(fastProjectile, new Vector3(transform.position.x, transform.position.y + 0.2f, transform.position.z), Quaternion.identity);
-        spr.GetComponent<Rigidbody2D>().AddForce(new Vector2(10, 10), ForceMode2D.Impulse);
-        FastProjectile fast = spr.GetComponent<FastProjectile>();
+        GameObject shot = Instantiate(fastProjectile, new Vector3(transform.position.x, transform.position.y + 0.2f, transform.position.z), Quaternion.identity);
+        shot.GetComponent<Rigidbody2D>().AddForce(new Vector2(10, 10), ForceMode2D.Impulse);
+        FastProjectile fast = shot.GetComponent<FastProjectile>();
         fast.throwingPlayer = this;
     }
 
     public void HomingProjectile()
     {
-        GameObject spr = Instantiate(homingProjectile, new Vector3(transform.position.x, transform.position.y + 0.2f, transform.position.z), Quaternion.identity);
-        spr.GetComponent<Rigidbody2D>().AddForce(new Vector2(10, 10), ForceMode2D.Impulse);
-        HomingProjectile homing = spr.GetComponent<HomingProjectile>();
+        GameObject shot = Instantiate(homingProjectile, new Vector3(transform.position.x, transform.position.y + 0.2f, transform.position.z), Quaternion.identity);
+        shot.GetComponent<Rigidbody2D>().AddForce(new Vector2(10, 10), ForceMode2D.Impulse);
+        HomingProjectile homing = shot.GetComponent<HomingProjectile>();
         homing.throwingPlayer = this;
     }
 
     public void SetBomb()
     {
         // The bomb appears just under and left of the player and is pushed straight up.
-        GameObject spr = Instantiate(bomb, new Vector3(transform.position.x - 0.2f, transform.position.y - 0.5f, transform.position.z), Quaternion.identity);
-        spr.GetComponent<Rigidbody2D>().AddForce(new Vector2(0, 50), ForceMode2D.Impulse);
+        GameObject placedBomb = Instantiate(bomb, new Vector3(transform.position.x - 0.2f, transform.position.y - 0.5f, transform.position.z), Quaternion.identity);
+        placedBomb.GetComponent<Rigidbody2D>().AddForce(new Vector2(0, 50), ForceMode2D.Impulse);
     }
 
     public void ThrowBomb(bool defaultAngle)
     {
-        GameObject spr = Instantiate(rangeBomb, new Vector3(transform.position.x, transform.position.y + 0.2f, transform.position.z), Quaternion.identity);
+        GameObject thrownBomb = Instantiate(rangeBomb, new Vector3(transform.position.x, transform.position.y + 0.2f, transform.position.z), Quaternion.identity);
 
         if (!defaultAngle)
         {
             // Unlike Projectile, this uses the clamped aimAngle, so bombs never go steeper than 70
             // degrees.
-            Vector3 v3 = Quaternion.AngleAxis(aimAngle, Vector3.forward) * Vector3.right;
-            spr.GetComponent<Rigidbody2D>().AddForce(v3 * 40, ForceMode2D.Impulse);
+            Vector3 throwDirection = Quaternion.AngleAxis(aimAngle, Vector3.forward) * Vector3.right;
+            thrownBomb.GetComponent<Rigidbody2D>().AddForce(throwDirection * 40, ForceMode2D.Impulse);
         }
         else
         {
-            spr.GetComponent<Rigidbody2D>().AddForce(new Vector2(25, 20), ForceMode2D.Impulse);
+            thrownBomb.GetComponent<Rigidbody2D>().AddForce(new Vector2(25, 20), ForceMode2D.Impulse);
         }
-        spr.GetComponent<RangeBomb>().throwingPlayer = transform;
+        thrownBomb.GetComponent<RangeBomb>().throwingPlayer = transform;
     }
 
     public void SetTrap()
     {
-        GameObject tr = Instantiate(trap, new Vector3(transform.position.x, transform.position.y, transform.position.z), Quaternion.identity);
-        tr.GetComponent<Trap>().throwingPlayer = transform;
+        GameObject placedTrap = Instantiate(trap, new Vector3(transform.position.x, transform.position.y, transform.position.z), Quaternion.identity);
+        placedTrap.GetComponent<Trap>().throwingPlayer = transform;
     }
 
     #endregion
