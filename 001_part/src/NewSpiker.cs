@@ -89,15 +89,13 @@ public class NewSpiker : MonoBehaviour
         // one velocity.
         if (speedAnimUp)
         {
-            float currentSpeed = Mathf.SmoothDamp(currentAnimationSpeed, fasterAnimationSpeed, ref animationSpeedVelocity, animationSpeedSmooth);
-            currentAnimationSpeed = currentSpeed;
+            currentAnimationSpeed = Mathf.SmoothDamp(currentAnimationSpeed, fasterAnimationSpeed, ref animationSpeedVelocity, animationSpeedSmooth);
             ChangeAnimationSpeed(currentAnimationSpeed);
         }
 
         if (speedAnimDown)
         {
-            float currentSpeed = Mathf.SmoothDamp(currentAnimationSpeed, defaultAnimationSpeed, ref animationSpeedVelocity, animationSpeedSmooth);
-            currentAnimationSpeed = currentSpeed;
+            currentAnimationSpeed = Mathf.SmoothDamp(currentAnimationSpeed, defaultAnimationSpeed, ref animationSpeedVelocity, animationSpeedSmooth);
             ChangeAnimationSpeed(currentAnimationSpeed);
         }
     }
