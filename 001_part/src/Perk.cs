@@ -32,8 +32,8 @@ public class Perk : MonoBehaviour, ISelectHandler, IDeselectHandler
     public UpgradesController upgradesController;
     float smoothTime = 0.1f;
 
-    private float perkX;
-    private float perkY;
+    private float velocityX;
+    private float velocityY;
 
     public Animator slotAnim;
     public Animator bonusSlotAnim;
@@ -349,10 +349,10 @@ public class Perk : MonoBehaviour, ISelectHandler, IDeselectHandler
         // snaps onto the target.
         while(timer < 1 && Mathf.Abs(this.transform.position.y - slotPosition.y) > 0.001f)
         {
-            // perkX and perkY keep the SmoothDamp velocity between calls and between moves, so a
+            // velocityX and velocityY keep the SmoothDamp velocity between calls and between moves, so a
             // new move starts with whatever speed the last one left.
-            newPositionX = Mathf.SmoothDamp(this.transform.position.x, slotPosition.x, ref perkX, smoothTime);
-            newPositionY = Mathf.SmoothDamp(this.transform.position.y, slotPosition.y, ref perkY, smoothTime);
+            newPositionX = Mathf.SmoothDamp(this.transform.position.x, slotPosition.x, ref velocityX, smoothTime);
+            newPositionY = Mathf.SmoothDamp(this.transform.position.y, slotPosition.y, ref velocityY, smoothTime);
             // z jumps to the target at once; only x and y are eased.
             this.transform.position = new Vector3(newPositionX, newPositionY, slotPosition.z);
 
