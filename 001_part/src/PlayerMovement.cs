@@ -150,8 +150,8 @@ public class PlayerMovement : MonoBehaviour
             {
                 // SmoothDamp with 0.05 s smoothing brings x speed to the target within a few
                 // physics steps; smoothRef carries the damping state between calls.
-                float movedDistance = Mathf.SmoothDamp(rbody.velocity.x, targetMoveSpeed, ref smoothRef, smoothSpeed);
-                rbody.velocity = new Vector2(movedDistance, rbody.velocity.y);
+                float newSpeed = Mathf.SmoothDamp(rbody.velocity.x, targetMoveSpeed, ref smoothRef, smoothSpeed);
+                rbody.velocity = new Vector2(newSpeed, rbody.velocity.y);
             }
             else
             {
