@@ -217,7 +217,7 @@ public class PlayerAbilities_net : NetworkBehaviour {
             else
             {
                 WallCheck();
-                AnimationControllerSwimming();
+                AnimationControllerFlying();
                 Fly();
 
             }
@@ -692,18 +692,18 @@ public class PlayerAbilities_net : NetworkBehaviour {
     /// </summary>
     public IEnumerator GhostJump()
     {
-        float swimmingMultiplier = 0f;
+        float flyMultiplier = 0f;
         float flyVelocityYAsc = 0.1f;
         while (Input.GetKey(KeyCode.Space))
         {
-            if (swimmingMultiplier <= 1f)
+            if (flyMultiplier <= 1f)
             {
-                flyVelocityYAsc = maxFlyVelocityYAsc * swimmingMultiplier;
-                swimmingMultiplier += 0.1f;
+                flyVelocityYAsc = maxFlyVelocityYAsc * flyMultiplier;
+                flyMultiplier += 0.1f;
             }
             else
             {
-                flyVelocityYAsc = maxFlyVelocityYAsc * swimmingMultiplier;
+                flyVelocityYAsc = maxFlyVelocityYAsc * flyMultiplier;
             }
             rigidbody2d.velocity = new Vector2(rigidbody2d.velocity.x, flyVelocityYAsc);
             anim.SetBool("swimJump", true);
@@ -913,7 +913,7 @@ public class PlayerAbilities_net : NetworkBehaviour {
         }
     }
 
-    void AnimationControllerSwimming()
+    void AnimationControllerFlying()
     {
         Vector2 velocity = rigidbody2d.velocity;
         flyAngle = Mathf.Atan2(velocity.y, velocity.x) * Mathf.Rad2Deg;
