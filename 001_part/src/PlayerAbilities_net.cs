@@ -764,7 +764,7 @@ public class PlayerAbilities_net : NetworkBehaviour {
             dead = true;
             anim.SetTrigger("dead");
             GetComponent<BoxCollider2D>().sharedMaterial = null;
-            rigidbody2d.constraints = 0;
+            rigidbody2d.constraints = RigidbodyConstraints2D.None;
             // A runner dying more than 7 ahead pulls the pursuer to 7 behind it, or 10 when the
             // camera's field of view is above 90.
             if (transform.position.x - enemy.transform.position.x > 7)
