@@ -72,15 +72,15 @@ public class SmartTurnOff : MonoBehaviour {
 		// An empty array is filled with all children the first time, so later calls use that list.
 		if (objectsToTurnOn.Length == 0) { //means that all children should be used
 
-			int savez = 0;
+			int index = 0;
 			objectsToTurnOn = new GameObject[this.transform.childCount];
 
-			foreach (Transform zzz in transform) {
+			foreach (Transform child in transform) {
 
-				objectsToTurnOn [savez] = zzz.gameObject; //add the game object to the array!
-				zzz.gameObject.SetActive (active);
+				objectsToTurnOn [index] = child.gameObject; //add the game object to the array!
+				child.gameObject.SetActive (active);
 
-				savez++;
+				index++;
 			}
 		}else{
 			//for each of the game objects
@@ -104,15 +104,15 @@ public class SmartTurnOff : MonoBehaviour {
 		//if should destroy them all
 		if (objectsToTurnOn.Length == 0) {
 
-			int savez = 0;
+			int index = 0;
 			objectsToTurnOn = new GameObject[this.transform.childCount];
 
-			foreach (Transform zzz in transform) {
+			foreach (Transform child in transform) {
 
-				objectsToTurnOn [savez] = zzz.gameObject;
-				Destroy (zzz.gameObject);
+				objectsToTurnOn [index] = child.gameObject;
+				Destroy (child.gameObject);
 
-				savez++;
+				index++;
 			}
 		}else{
 			//if destroy array of game objects
