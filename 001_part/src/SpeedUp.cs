@@ -18,19 +18,19 @@ public class SpeedUp : MonoBehaviour {
 			// The collider is disabled so the zone fires once.
 			thisBCollider.enabled = false;
 
-			PlayerAbilities playerZ = other.gameObject.GetComponent<PlayerAbilities>();
+			PlayerAbilities player = other.gameObject.GetComponent<PlayerAbilities>();
 
 
 			if (!speedDown) {
 				
 				// Read before SpeedUp changes the player's speed, so the old speed is used.
-				float currentSpeedDifTEMP = howFast - playerZ.playerSpeedX + Enemy.Instance.defaultEnemySpeed - additionalEnemySlow;
-				Debug.Log (currentSpeedDifTEMP);
-				playerZ.SpeedUp(howFast);
-				Enemy.Instance.SpeedChange (currentSpeedDifTEMP);
+				float newEnemySpeed = howFast - player.playerSpeedX + Enemy.Instance.defaultEnemySpeed - additionalEnemySlow;
+				Debug.Log (newEnemySpeed);
+				player.SpeedUp(howFast);
+				Enemy.Instance.SpeedChange (newEnemySpeed);
 			}else{
 				
-				playerZ.SlowDown (playerZ.playerSpeedDefault);
+				player.SlowDown (player.playerSpeedDefault);
 				// 999 is passed on to SpeedChange.
 				Enemy.Instance.SpeedChange (999f);
 				
