@@ -15,10 +15,10 @@ public class ToothWormHurt : MonoBehaviour
     {
         if (other.gameObject.tag == "Player")
         {
-            PlayerAbilities p = other.GetComponent<PlayerAbilities>();
+            PlayerAbilities player = other.GetComponent<PlayerAbilities>();
             // Hurt is started by name on the player's own component, so the coroutine belongs to
             // the player rather than this trigger.
-            p.StartCoroutine("Hurt");
+            player.StartCoroutine("Hurt");
             anim.SetTrigger("End");
             // The hurt box fires once per instance.
             GetComponent<BoxCollider2D>().enabled = false;
