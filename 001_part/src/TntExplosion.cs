@@ -27,25 +27,25 @@ public class TntExplosion : MonoBehaviour
             enemiesGround = Physics2D.OverlapCircleAll((Vector2)transform.position, GetComponent<CircleCollider2D>().radius + 2);
 
 
-        foreach (Collider2D obj in enemiesGround)
+        foreach (Collider2D hit in enemiesGround)
         {
             if (destroyCrates)
             {
-                Rigidbody2D rigidbody = obj.GetComponent<Rigidbody2D>();
+                Rigidbody2D rigidbody = hit.GetComponent<Rigidbody2D>();
                 // Only Ground-tagged objects with a Rigidbody2D count as crates; each one spawns
                 // its own particles and sound at the explosion centre.
-                if (rigidbody && obj.gameObject.CompareTag("Ground"))
+                if (rigidbody && hit.gameObject.CompareTag("Ground"))
                 {
                     Instantiate(cratesParticles, transform.position, transform.rotation);
                     Instantiate(cratesSound, transform.position, transform.rotation);
-                    Destroy(obj.gameObject);
+                    Destroy(hit.gameObject);
                 }
             }
-            TNT t = obj.GetComponent<TNT>();
-            if (t)
+            TNT tnt = hit.GetComponent<TNT>();
+            if (tnt)
             {
                 // Chain reaction: every TNT inside the radius explodes in the same frame.
-                t.Explode();
+                tnt.Explode();
             }
         }
 
