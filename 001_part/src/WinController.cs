@@ -581,12 +581,10 @@ public class WinController : MonoBehaviour {
         ShowButtons();
     }
 
-    private void PlayGreenBeanSound(int _newValue, int _oldValue, int pitchValue, AudioClip clip) {
-        int before = _oldValue;
-        int after = _newValue;
+    private void PlayGreenBeanSound(int after, int before, int collected, AudioClip clip) {
         // Pitch rises with progress: 1 plus shown divided by collected. For example, 20 of 40
         // shown gives 1.5, and the final bean gives 2.
-        float pitch = 1 + ((float) after / pitchValue);
+        float pitch = 1 + ((float) after / collected);
 
         // A sound plays only when the shown integer count goes up. This avoids a sound every frame
         // while the value stays the same.
