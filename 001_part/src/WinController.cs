@@ -552,7 +552,7 @@ public class WinController : MonoBehaviour {
         GameControler.Instance.ResetLevelStats();
         // The ending scene opens only once per PlayerPrefs store, after the saved total reaches
         // 43. The flag is set before loading so the scene is not shown again on later wins.
-        if (Saver.Instance.goldBeans >= 43 && PlayerPrefs.GetInt("GameCompletedShowed", 0) == 0) {
+        if (Saver.Instance.goldBeans >= PointsAndStarsCotroller.MaxGoldBeansCount && PlayerPrefs.GetInt("GameCompletedShowed", 0) == 0) {
             PlayerPrefs.SetInt("GameCompletedShowed", 1);
             SceneManager.LoadScene("GameCompleted");
         }
