@@ -33,18 +33,18 @@ public class Wodorosty : MonoBehaviour
         myMesh = GetComponent<MeshFilter>().mesh;
         vertices = myMesh.vertices;
 
-        int m = 0;
-        int n = 0;
+        int vertexIndex = 0;
+        int row = 0;
         // Walks the first 121 vertices as an 11×11 grid, so the mesh must have at least that many;
-        // m is the vertex index, n the row.
+        // vertexIndex counts the vertices, row the rows.
         for (int i = 0; i < 11; i++)
         {
             for (int j = 0; j < 11; j++)
             {
-                CalculationMethod(m, n);
-                m++;
+                CalculationMethod(vertexIndex, row);
+                vertexIndex++;
             }
-            n++;
+            row++;
         }
 
         myMesh.vertices = vertices;
@@ -52,18 +52,18 @@ public class Wodorosty : MonoBehaviour
         myMesh.RecalculateNormals();
     }
 
-    void CalculationMethod(int i, int j)
+    void CalculationMethod(int vertexIndex, int row)
     {
         float myheightScale = heightScale;
 
         // Vertices with index below 7 stay flat and do not wave.
-        if (i < 7)
+        if (vertexIndex < 7)
         {
             myheightScale = 0f;
         }
 
-        vertices[i].z = Mathf.PerlinNoise(Time.time / wavesSpeed + (vertices[i].x + transform.position.x) / detailScale, Time.time / wavesSpeed + (vertices[i].y + transform.position.y) / detailScale) * myheightScale;
+        vertices[vertexIndex].z = Mathf.PerlinNoise(Time.time / wavesSpeed + (vertices[vertexIndex].x + transform.position.x) / detailScale, Time.time / wavesSpeed + (vertices[vertexIndex].y + transform.position.y) / detailScale) * myheightScale;
         // Each row is pushed back one unit in z per row index.
-        vertices[i].z -= j;
+        vertices[vertexIndex].z -= row;
     }
 }
