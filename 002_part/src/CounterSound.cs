@@ -4,7 +4,7 @@ public class CounterSound : MonoBehaviour
 {
 	AudioSource counterSource;
 
-	float pitch;
+	float pitchOffset;
 
     void Start()
     {
@@ -14,8 +14,8 @@ public class CounterSound : MonoBehaviour
 	void PlayCounterSound()
 	{
 		// The pitch ends up between 0.9 and 1.1, so repeated plays differ slightly.
-		pitch = Random.Range(-0.1f, 0.1f);
-		counterSource.pitch = 1f - pitch;
+		pitchOffset = Random.Range(-0.1f, 0.1f);
+		counterSource.pitch = 1f - pitchOffset;
 		counterSource.Play();
 	}
 }
