@@ -245,7 +245,6 @@ public class Enemy : MonoBehaviour
         //only kill player if player didnt die already
         if (!playerScript.dead)
         {
-            // Passing false to Kill is left exactly as it stands.
             playerScript.Kill(false);
         }
         //disable the players sprite so we can enable enemy sprite where player died

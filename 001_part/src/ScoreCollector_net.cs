@@ -6,13 +6,13 @@ using UnityEngine.UI;
 
 //Attached script to Colliders of the bonuses
 
+/// <summary>
+/// Placed on bonus colliders: counts coins, keeps the score across checkpoints and saves
+/// results for the win and lose paths.
+/// </summary>
 public class ScoreCollector_net : MonoBehaviour
 {
 
-    /// <summary>
-    /// Placed on bonus colliders: counts coins, keeps the score across checkpoints and saves
-    /// results for the win and lose paths.
-    /// </summary>
     private GameObject boxBonusGUI;
     private GameObject loose;
     
