@@ -35,8 +35,7 @@ public class Wodorosty : MonoBehaviour
 
         int vertexIndex = 0;
         int row = 0;
-        // Walks the first 121 vertices as an 11×11 grid, so the mesh must have at least that many;
-        // vertexIndex counts the vertices, row the rows.
+        // Walks the first 121 vertices as an 11×11 grid, so the mesh must have at least that many.
         for (int i = 0; i < 11; i++)
         {
             for (int j = 0; j < 11; j++)
