@@ -190,8 +190,10 @@ public class ScoreCollector_net : MonoBehaviour
 
 
             bool replecableCoin = coin.GetComponent<ReplaceMatch>().replecable;
-            // Coins that are not replaceable are skipped; reaching the limit stops the scan.
-            if (!(matches_placed >= matches_placed_limit) && replecableCoin == true)
+            // Reaching the limit stops the scan; coins that are not replaceable are skipped.
+            if (matches_placed >= matches_placed_limit)
+                return;
+            if (replecableCoin == true)
             {
                 int drawnNumber = Random.Range(0, 100);
                 if (drawnNumber < spawnMatchChance)
@@ -200,8 +202,6 @@ public class ScoreCollector_net : MonoBehaviour
                     matches_placed++;
                 }
             }
-            else if (matches_placed >= matches_placed_limit)
-                return;
         }
     }
 
