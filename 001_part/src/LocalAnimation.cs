@@ -50,10 +50,10 @@ public class LocalAnimation : MonoBehaviour {
 			// frame while playing, plus one frame after stopping.
 			transform.localPosition += localPos;
 			if (transform.localEulerAngles.y < 0) {
-				transform.localEulerAngles += new Vector3 (localRot.x, localRot.y, localRot.z);
+				transform.localEulerAngles += localRot;
 			} 
 			else{
-				transform.localEulerAngles += new Vector3 (localRot.x, localRot.y, localRot.z);
+				transform.localEulerAngles += localRot;
 			}
 			wasPlaying = anim.isPlaying;
 		}

@@ -94,15 +94,15 @@ public class ScoreCollector: MonoBehaviour {
 		float newPositionX = bonus.transform.position.x;
 		float newPositionY = bonus.transform.position.y;
 		float timer = 0f;
-		// Velocity at Animation time, kept per bonus. ref parameter
-		float VelocityX = 0;
-		float VelocityY = 0;
+		// SmoothDamp velocities, kept per bonus.
+		float velocityX = 0;
+		float velocityY = 0;
 
 		// The flight ends within 2 units of the counter, or after 0.5 s.
 		while ((Mathf.Abs (newPositionX - target.transform.position.x) > 2f || Mathf.Abs (newPositionY - target.transform.position.y) > 2f) && timer < 0.5f) {
 
-			newPositionX = Mathf.SmoothDamp (bonus.transform.position.x, target.transform.position.x, ref VelocityX, smoothTime);
-			newPositionY = Mathf.SmoothDamp (bonus.transform.position.y, target.transform.position.y, ref VelocityY, smoothTime);
+			newPositionX = Mathf.SmoothDamp (bonus.transform.position.x, target.transform.position.x, ref velocityX, smoothTime);
+			newPositionY = Mathf.SmoothDamp (bonus.transform.position.y, target.transform.position.y, ref velocityY, smoothTime);
 
 			bonus.transform.position = new Vector3 (newPositionX, newPositionY, bonus.transform.position.z);
 

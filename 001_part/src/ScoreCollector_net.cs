@@ -236,12 +236,12 @@ public class ScoreCollector_net : MonoBehaviour
 		bonus.GetComponentInChildren<Animation>().enabled = false;
 		// The motion runs for a fixed second of game time whether or not the target is reached.
 		float timer = 0;
-		// Velocity at Animation time, kept per bonus. ref parameter
-		float VelocityX = 0;
-		float VelocityY = 0;
+		// SmoothDamp velocities, kept per bonus.
+		float velocityX = 0;
+		float velocityY = 0;
 		while (timer < 1) {
-			float newPositionX = Mathf.SmoothDamp (bonus.transform.position.x, target.transform.position.x, ref VelocityX, smoothTime);
-			float newPositionY = Mathf.SmoothDamp (bonus.transform.position.y, target.transform.position.y, ref VelocityY, smoothTime);
+			float newPositionX = Mathf.SmoothDamp (bonus.transform.position.x, target.transform.position.x, ref velocityX, smoothTime);
+			float newPositionY = Mathf.SmoothDamp (bonus.transform.position.y, target.transform.position.y, ref velocityY, smoothTime);
 			bonus.transform.position = new Vector3 (newPositionX, newPositionY, bonus.transform.position.z);
 			yield return null;
 			timer += Time.deltaTime;
